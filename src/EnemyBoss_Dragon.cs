@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class EnemyBoss_Dragon : EnemyBoss {
+
+
+	/// <summary>
+	/// Only plays the death animation with a 0.1 s crossfade; the base Die is not called.
+	/// </summary>
+	public override void Die ()
+	{
+		ani.CrossFade("Dead",0.1f);
+		
+	}
+}

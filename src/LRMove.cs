@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour with no members.
+/// </summary>
+public class LRMove : MonoBehaviour
+{
+	public LRMove ()
+	{
+	}
+}
