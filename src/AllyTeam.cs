@@ -300,6 +300,3 @@ public class AllyTeam : MonoBehaviour {
 		
 	}
 }
-public enum AllyTeamType{
-	Hero,Front,Center,Back,
-}

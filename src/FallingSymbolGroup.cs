@@ -15,7 +15,7 @@ public class FallingSymbolGroup : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Counts the symbols a group produces. A Normal counts as 1, a LinkTail is counted by its
+	/// Counts the symbols a group produces. A Single counts as 1, a LinkTail is counted by its
 	/// head, and every other type counts as length + 1.
 	/// </summary>
 	public int Length {
@@ -23,7 +23,7 @@ public class FallingSymbolGroup : MonoBehaviour {
 			int len = 0;
 			foreach (var q in symbols) {
 				switch (q.type) {
-				case FallingSymbolType.Normal:
+				case FallingSymbolType.Single:
 					len += 1;
 					break;
 				case FallingSymbolType.LinkTail:

@@ -88,7 +88,7 @@ public class Language : MonoBehaviour {
             var d = line.Split(new char[] { ',' });
             LanguageData lang = new LanguageData();
             lang.Name = d[0];
-            var textAsset = Resources.Load<TextAsset>(Path + "/" + d[1].onlyEnglish());
+            var textAsset = Resources.Load<TextAsset>(Path + "/" + StringUtility.onlyEnglish(d[1]));
             string text = textAsset.text;
             lang.Load(text);
             LanguageLs.Add(lang);

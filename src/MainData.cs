@@ -124,24 +124,24 @@ public class MainData : MonoBehaviour {
 			Money = data["Money"];
 			BestLevel = data["Best"];
 
-			Meltenix.Transcoding.BitArray bits = new Meltenix.Transcoding.BitArray(data["Weapons"]);
+			Meltenix.Transcoding.BitArray bits = new Meltenix.Transcoding.BitArray((string)data["Weapons"]);
 			foreach(Data_EquipWeapon target in mono.WeaponLs.GetComponentsInChildren<Data_EquipWeapon>()){
 				// Load only ever sets Unlock to true; items already unlocked in the scene are
 				// never locked again.
 				if(bits.Contains(target.ID)){ target.Unlock = true; }
 			}
 
-			bits = new Meltenix.Transcoding.BitArray(data["Helmets"]);
+			bits = new Meltenix.Transcoding.BitArray((string)data["Helmets"]);
 			foreach(Data_EquipHelmet target in mono.HelmetLs.GetComponentsInChildren<Data_EquipHelmet>()){
 				if(bits.Contains(target.ID)){ target.Unlock = true; }
 			}
 
-			bits = new Meltenix.Transcoding.BitArray(data["Armors"]);
+			bits = new Meltenix.Transcoding.BitArray((string)data["Armors"]);
 			foreach(Data_EquipArmor target in mono.ArmorLs.GetComponentsInChildren<Data_EquipArmor>()){
 				if(bits.Contains(target.ID)){ target.Unlock = true; }
 			}
 
-			bits = new Meltenix.Transcoding.BitArray(data["Adornment"]);
+			bits = new Meltenix.Transcoding.BitArray((string)data["Adornment"]);
 			foreach(Data_EquipAdornment target in mono.AdornmentLs.GetComponentsInChildren<Data_EquipAdornment>()){
 				if(bits.Contains(target.ID)){ target.Unlock = true; }
 			}

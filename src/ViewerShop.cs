@@ -93,8 +93,7 @@ public class ViewerShop : UI_View
     {
         ClearItemList();
         // ItemUnlock is the product table that the shop lists.
-        EquipTable table = ItemUnlock;
-        foreach (Data_Equip equip in table.GetProducts()) CreateItem(equip);
+        foreach (Data_Equip equip in ItemUnlock.GetProducts()) CreateItem(equip);
     }
     void Locate ()
     {

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a cloud spawned by RandomBorn.
+/// </summary>
+public class Cloud : MonoBehaviour {
+}
