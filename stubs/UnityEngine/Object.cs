@@ -110,6 +110,7 @@ namespace UnityEngine
             {
                 if (c is Transform) continue;
                 map[c] = go.AddComponentRaw(c.GetType());
+                if (c is Behaviour b) ((Behaviour)map[c]).isEnabled = b.isEnabled;
             }
             foreach (Transform child in src.transform.children.ToList())
                 CloneTree(child.gameObject, go.transform, map);
@@ -166,20 +167,30 @@ namespace UnityEngine
                 foreach (var e in list) copy.Add(Value(e, t.GetGenericArguments()[0], map));
                 return copy;
             }
-            var obj = Activator.CreateInstance(t, true);
+            var obj = New(t);
             CopyFields(v, obj, map);
             return obj;
         }
 
-        /// <summary>As Unity's serializer does: serializable class fields, lists and arrays are never null.</summary>
-        internal static void FillSerialized(object target)
+        /// <summary>As Unity's serializer makes one: with the parameterless constructor, or none run.</summary>
+        static object New(Type t)
         {
+            if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                return Activator.CreateInstance(t, true);
+            return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+        }
+
+        /// <summary>As Unity's serializer does: serializable class fields, lists and arrays are never null.</summary>
+        internal static void FillSerialized(object target, int depth = 0)
+        {
+            if (depth > 7 || EngineType(target.GetType())) return;
             foreach (var f in SerializedFields(target.GetType()))
             {
                 Type t = f.FieldType;
-                if (f.GetValue(target) != null || EngineType(target.GetType()) || typeof(Object).IsAssignableFrom(t) || t == typeof(string) || t.IsValueType) continue;
-                object fresh = t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t, true);
-                f.SetValue(target, fresh);
+                if (typeof(Object).IsAssignableFrom(t) || t == typeof(string) || t.IsValueType) continue;
+                object value = f.GetValue(target);
+                if (value == null) f.SetValue(target, value = t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t));
+                if (!(value is IEnumerable)) FillSerialized(value, depth + 1);
             }
         }
     }

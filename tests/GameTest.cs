@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Each test resets the engine stand-in, keeps PlayerPrefs in a fresh temporary folder, and builds
+/// what it needs anew: MainScene as the start builds it, or a few plain objects.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly List<string> Log = new List<string>();
+    protected readonly StringWriter Shown = new StringWriter();
+    protected readonly Player Player;
+    readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        PlayerPrefs.Folder = prefs;
+        StandIn.Reset();
+        StandIn.Log = Log.Add;
+        BulletTime.CancelAll();
+        Player = new Player(Shown);
+    }
+
+    protected void LoadMainScene()
+    {
+        MainScene.Register();
+        StandIn.LoadScene("MainScene");
+    }
+
+    protected static T Make<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
+    }
+}
