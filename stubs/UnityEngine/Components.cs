@@ -327,19 +327,19 @@ namespace UnityEngine
                 body.transform.position += (Vector3)(body.velocity * dt);
             }
             var colliders = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToList();
+            var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
+            var bounds = colliders.Select(c => c.Bounds()).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
-                    if (a.transform.root == b.transform.root && a.attachedRigidbody == b.attachedRigidbody) continue;
-                    Rect ra = a.Bounds(), rb = b.Bounds();
+                    if (bodies[i] == null && bodies[j] == null || bodies[i] == bodies[j]) continue;
+                    Rect ra = bounds[i], rb = bounds[j];
                     if (ra.x > rb.xMax || rb.x > ra.xMax || ra.y > rb.yMax || rb.y > ra.yMax) continue;
                     now.Add((a, b));
                     if (touching.Contains((a, b))) continue;
-                    bool trigger = a.isTrigger || b.isTrigger;
-                    if (trigger) { a.gameObject.SendMessage("OnTriggerEnter2D", b); b.gameObject.SendMessage("OnTriggerEnter2D", a); }
+                    if (a.isTrigger || b.isTrigger) { a.gameObject.SendMessage("OnTriggerEnter2D", b); b.gameObject.SendMessage("OnTriggerEnter2D", a); }
                     else
                     {
                         a.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { collider = b });
