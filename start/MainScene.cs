@@ -46,6 +46,7 @@ public static partial class MainScene
         BuildStreet();
         BuildDevelopers();
         BuildStory();
+        BuildHeroHouse();   // the hero house screen, its views, the shop table (MainScene.HeroHouse.cs)
     }
 
     /// <summary>A paper-doll chick that hops: units, passers-by and silhouettes are made of it.</summary>

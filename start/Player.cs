@@ -42,16 +42,25 @@ public class Player
         for (int i = 0, n = Mathf.RoundToInt(seconds / FrameTime); i < n; i++) StandIn.Frame(FrameTime);
     }
 
-    /// <summary>The GameObject at a path of names joined by '/', active or not.</summary>
+    /// <summary>The GameObject at a path of names joined by '/', active or not. A name ending in
+    /// #N is the N-th child of that name (clones in a grid share one name): "ItemList/ItemField(Clone)#2".</summary>
     public static GameObject Find(string path)
     {
         string[] names = path.Split('/');
         foreach (var root in StandIn.SceneObjects().Where(g => g.transform.parent == null && g.name == names[0]))
         {
-            Transform t = names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names.Skip(1)));
+            Transform t = root.transform;
+            foreach (string name in names.Skip(1)) if (t != null) t = Child(t, name);
             if (t != null) return t.gameObject;
         }
         throw new ArgumentException("no object at " + path);
+    }
+
+    static Transform Child(Transform parent, string name)
+    {
+        int hash = name.LastIndexOf('#'), n;
+        if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out n)) { hash = name.Length; n = 1; }
+        return parent.Cast<Transform>().Where(c => c.name == name.Substring(0, hash)).Skip(n - 1).FirstOrDefault();
     }
 
     /// <summary>What a button's click does: a public method of a component on the object, with one optional argument.</summary>
