@@ -46,6 +46,7 @@ public static partial class MainScene
         BuildStreet();
         BuildDevelopers();
         BuildStory();
+        BuildStoryParts();  // the rest of the story screen, the developers' corner, the Milestone screen
     }
 
     /// <summary>A paper-doll chick that hops: units, passers-by and silhouettes are made of it.</summary>
@@ -270,14 +271,14 @@ public static partial class MainScene
         Street.Ui = viewer;
     }
 
-    /// <summary>The developers' street (IsHouseStreet off); its corner itself is a later issue.</summary>
+    /// <summary>The developers' street (IsHouseStreet off); its corner is in MainScene.Story.cs.</summary>
     static void BuildDevelopers()
     {
         DevStreet = NewStreet("DevelopersIntroduce", false, 24);
         Screens.DevelopersIntroduce = DevStreet.gameObject;
     }
 
-    /// <summary>The story screen, as far as a narrator's talk line needs it (the rest is a later issue).</summary>
+    /// <summary>The story screen, as far as a narrator's talk line needs it (the rest is in MainScene.Story.cs).</summary>
     static void BuildStory()
     {
         var story = Node<StoryAPI>("Story", Ui, 0, 0, false);
