@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -25,6 +26,8 @@ public abstract class GameTest : IDisposable
 
     protected void LoadMainScene()
     {
+        // As in a new player process: no fade tiles of a scene gone by (ScreenEffect keeps them in a static list).
+        ((System.Collections.IList)typeof(ScreenEffect).GetField("objs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         MainScene.Register();
         StandIn.LoadScene("MainScene");
     }
