@@ -123,6 +123,8 @@ public class Game : MonoBehaviour
         UI.enabled = false;
     }
 
+    public void GameStart() { GameStart(Group, true); }
+
     public void GameStart(StageGroup stageGroup, bool isNewLevel)
     {
         Street.SetEnable(false);

@@ -46,6 +46,7 @@ public static partial class MainScene
         BuildStreet();
         BuildDevelopers();
         BuildStory();
+        BuildRun();
     }
 
     /// <summary>A paper-doll chick that hops: units, passers-by and silhouettes are made of it.</summary>
