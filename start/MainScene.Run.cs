@@ -96,7 +96,7 @@ public static partial class MainScene
         var camp = StageData("Camp", FirstGroup.transform, 16, 501);
         camp.isButtonNext = true;
         var den = StageData("Den", FirstGroup.transform, 24, 502);
-        den.Boss = EnemyPrefab<EnemyBoss>(Prefab("Boss"), 300, 25, 35);
+        den.Boss = EnemyPrefab<EnemyBoss>(Prefab("Boss"), 200, 10, 15);
         var second = Node<StageGroup>("Group2", root);
         foreach (StageGroup group in new[] { FirstGroup, second })
         {
