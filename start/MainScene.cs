@@ -41,7 +41,7 @@ public static partial class MainScene
         BuildLanguage();
         BuildCameras();
         BuildStage();
-        BuildGame();        // the stage run's systems come with the run's part (a later issue)
+        BuildGame();        // the stage run's systems come with the run's part (BuildRun)
         BuildUi();
         BuildStreet();
         BuildDevelopers();
