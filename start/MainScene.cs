@@ -41,13 +41,14 @@ public static partial class MainScene
         BuildLanguage();
         BuildCameras();
         BuildStage();
-        BuildGame();        // the stage run's systems come with the run's part (a later issue)
+        BuildGame();        // the stage run's systems come with the run's part (BuildRun)
         BuildUi();
         BuildStreet();
         BuildDevelopers();
         BuildStory();
         BuildHeroHouse();   // the hero house screen, its views, the shop table (MainScene.HeroHouse.cs)
         BuildStoryParts();  // the rest of the story screen, the developers' corner, the Milestone screen
+        BuildRun();         // the stage run: the Game's systems, loot, enemies, stage groups (MainScene.Run.cs)
     }
 
     /// <summary>A paper-doll chick that hops: units, passers-by and silhouettes are made of it.</summary>
