@@ -45,57 +45,35 @@ public class Data_Hero : Data_Class {
 	/// The weapon's AttackSpeed replaces the class Hps, scaled by 1 + the sum of spdMultiple.
 	/// </summary>
 	public override float GetHps(){
-		float hps = Hps;
-		if(Weapon != null){ hps = Weapon.AttackSpeed; }
-		float scale = 1;
-		foreach(Data_Equip e in Equips){ scale += e.spdMultiple; }
-		return hps * scale;
+		float hps = Weapon != null ? Weapon.AttackSpeed : Hps;
+		return hps * (1 + Sum(e => e.spdMultiple));
 	}
 
-	public override float GetHP(){
-		float hp = HP;
-		foreach(Data_Equip e in Equips){ hp += e.addHp; }
-		return hp;
+	/// <summary>
+	/// The sum of one stat over what it wears.
+	/// </summary>
+	float Sum(System.Func<Data_Equip, float> stat){
+		float sum = 0;
+		foreach(Data_Equip e in Equips){ sum += stat(e); }
+		return sum;
 	}
 
-	public override float GetDef(){
-		float def = Def;
-		foreach(Data_Equip e in Equips){ def += e.def; }
-		return def;
-	}
+	public override float GetHP(){ return HP + Sum(e => e.addHp); }
 
-	public float GetDash(){
-		float dash = 0;
-		foreach(Data_Equip e in Equips){ dash += e.Dash; }
-		return dash;
-	}
+	public override float GetDef(){ return Def + Sum(e => e.def); }
+
+	public float GetDash(){ return Sum(e => e.Dash); }
 
 	/// <summary>
 	/// A coin multiplier: 1 plus the sum of GoldFind, so 0.2 worn gives 1.2.
 	/// </summary>
-	public float GetGoldFind(){
-		float gf = 1;
-		foreach(Data_Equip e in Equips){ gf += e.GoldFind; }
-		return gf;
-	}
+	public float GetGoldFind(){ return 1 + Sum(e => e.GoldFind); }
 
-	public float GetMpr(){
-		float mpr = 0;
-		foreach(Data_Equip e in Equips){ mpr += e.MPR; }
-		return mpr;
-	}
+	public float GetMpr(){ return Sum(e => e.MPR); }
 
-	public float GetHpr(){
-		float hpr = 0;
-		foreach(Data_Equip e in Equips){ hpr += e.HPR; }
-		return hpr;
-	}
+	public float GetHpr(){ return Sum(e => e.HPR); }
 
-	public float GetCDr(){
-		float cdr = 0;
-		foreach(Data_Equip e in Equips){ cdr += e.CDR; }
-		return cdr;
-	}
+	public float GetCDr(){ return Sum(e => e.CDR); }
 
 	/// <summary>
 	/// The "Hero" block of the save: the ID worn in each slot, -1 for an empty slot.
