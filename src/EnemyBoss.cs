@@ -2,10 +2,15 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The stage boss. Its full death (OnUnitDie, Die, OnBossDie) runs in Die(HitInfo), so subclasses
-/// that override only Die() still die completely.
+/// The stage boss. Its full death (OnUnitDie, Die, OnBossDie, its chest shown) runs in
+/// Die(HitInfo), so subclasses that override only Die() still die completely.
 /// </summary>
 public class EnemyBoss : EnemyUnit {
+
+	/// <summary>
+	/// The boss chest, an inactive child shown when the boss dies; opening it brings the win menu.
+	/// </summary>
+	public Chest Chest;
 
 	protected Animator ani{
 		get{return GetComponentInChildren<Animator>(true);}
@@ -23,6 +28,9 @@ public class EnemyBoss : EnemyUnit {
 		base.Die(hit);
 		Die();
 		OnBossDie.Main(this);
+		if(Chest != null){
+			Chest.gameObject.SetActive(true);
+		}
 	}
 
 	/// <summary>

@@ -52,7 +52,7 @@ public static partial class MainScene
         g.SkillSys = Node<SkillSystem>("Skills", ui);
         g.SkillSys.Asset = Node<Image>("Skill", g.SkillSys.transform, 0, 0, false).gameObject;
         g.SkillSys.Asset.AddComponent<UI_Skill>();
-        var jump = Node<JumpSystem>("Jump", ui);
+        var jump = Node<JumpSystem>("Jump", MainCam.transform);   // in the view: its arrow is a world sprite
         jump.ArrowObj = Node<SpriteRenderer>("Arrow", jump.transform);
         jump.TipObj = Node("Tip", jump.transform);
         jump.TimerText = Node<Text>("Timer", jump.transform);
@@ -96,7 +96,7 @@ public static partial class MainScene
         var camp = StageData("Camp", FirstGroup.transform, 16, 501);
         camp.isButtonNext = true;
         var den = StageData("Den", FirstGroup.transform, 24, 502);
-        den.Boss = EnemyPrefab<EnemyBoss>(Prefab("Boss"), 200, 10, 15);
+        den.Boss = EnemyPrefab<EnemyBoss_Dragon>(Prefab("Boss"), 150, 3, 5);   // wins in ~18 s unless the weapon skill is used
         var second = Node<StageGroup>("Group2", root);
         foreach (StageGroup group in new[] { FirstGroup, second })
         {
