@@ -146,16 +146,17 @@ public static partial class MainScene
         return coin;
     }
 
-    /// <summary>A rune: swiped over, it costs mana and gives a damage buff for 10 s.</summary>
-    static Rune RunePrefab()
+    /// <summary>A rune: swiped over, it costs mana and gives its buff (by default damage +0.2) for 10 s.</summary>
+    static Rune RunePrefab(string buffName = "Power", string tag = "Dmg", float value = 0.2f)
     {
         GameObject go = WithSprite(Prefab("Rune"));
         go.AddComponent<CircleCollider2D>();
         var rune = go.AddComponent<Rune>();
         rune.ClickEffect = Prefab("RuneClick");
-        var buff = Prefab("Power").AddComponent<Data_Buff>();
+        var buff = Prefab(buffName).AddComponent<Data_Buff>();
         buff.Icon = new Sprite();
-        buff.Value = 0.2f;
+        buff.Tag = tag;
+        buff.Value = value;
         rune.AddBuffs.Add(buff);
         return rune;
     }

@@ -49,6 +49,7 @@ public static partial class MainScene
         BuildHeroHouse();   // the hero house screen, its views, the shop table (MainScene.HeroHouse.cs)
         BuildStoryParts();  // the rest of the story screen, the developers' corner, the Milestone screen
         BuildRun();         // the stage run: the Game's systems, loot, enemies, stage groups (MainScene.Run.cs)
+        BuildLoot();        // the runes' buffs, the dropped equipment, the Yard group's props (MainScene.Loot.cs)
     }
 
     /// <summary>A paper-doll chick that hops: units, passers-by and silhouettes are made of it.</summary>
