@@ -1,7 +1,7 @@
 // The scene code of the skills and the boss (J16, J17, J19): the Jump skill and the hero's weapon
 // skill (a falling-symbol group whose end fires a full-screen attack), the falling system's
-// templates, the jump's drag area, the boss's chest, the boss win menu's buttons and the equipment
-// the boss chest drops.
+// templates, the jump's drag area, the boss's chest and the boss win menu's buttons (the equipment
+// the chest drops is the EquipObject resource of MainScene.Loot.cs).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -67,8 +67,8 @@ public static partial class MainScene
         return new FallingSymbolEvent.SymbolMsg.HitMsgValue { Msg = msg };
     }
 
-    /// <summary>The boss's chest (shown when it dies), the equipment it can drop, and the win
-    /// menu's title and buttons (Btn_Next and Btn_Exit on the menu).</summary>
+    /// <summary>The boss's chest (shown when it dies) and the win menu's title and buttons
+    /// (Btn_Next and Btn_Exit on the menu).</summary>
     static void BuildBossReward()
     {
         EnemyBoss boss = FirstGroup.BossStages[0].Boss;
@@ -80,13 +80,6 @@ public static partial class MainScene
         boss.Chest.CoinMin = 10;
         boss.Chest.CoinMax = 20;
         boss.Chest.isBossChest = true;
-
-        GameObject equip = Prefab("EquipObject");
-        equip.AddComponent<BoxCollider2D>();
-        equip.AddComponent<Projection>();
-        equip.AddComponent<GetEquip>();
-        WithSprite(Node("Icon", equip.transform));
-        StandIn.RegisterResource("Prefabs/TouchableObject/EquipObject", equip);
 
         BossWinMenu menu = GameMain.WinMenu;
         TextLabel("Title", menu.transform, 602);
