@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
 
 /// <summary>
 /// Each test resets the engine stand-in, keeps PlayerPrefs in a fresh temporary folder, and builds
@@ -31,6 +33,28 @@ public abstract class GameTest : IDisposable
         MainScene.Register();
         StandIn.LoadScene("MainScene");
     }
+
+    /// <summary>The street after the logos and the start menu (MainUI.Goto_Street), with no opening
+    /// story and no fight or pause left by an earlier test.</summary>
+    protected void EnterStreet()
+    {
+        MainData.isFirstGame = false;
+        Game.isFighting = false;
+        ViewTouch.isTouchable = true;
+        LoadMainScene();
+        Player.Wait(12);
+        Player.Call("UI", "MainUI.Goto_Street", null);
+        Player.Wait(2.5f);
+    }
+
+    /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
+    protected static void WaitUntil(Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += Player.FrameTime) StandIn.Frame(Player.FrameTime);
+        Assert.True(done(), "not reached in " + seconds + " s");
+    }
+
+    protected static string TextAt(string path) { return Player.Find(path).GetComponent<Text>().text; }
 
     protected static T Make<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
 

@@ -17,14 +17,8 @@ public class LootTests : GameTest
     /// are awake and stand at the right edge.</summary>
     void StartYard()
     {
-        MainData.isFirstGame = false;
-        Game.isFighting = false;
-        ViewTouch.isTouchable = true;
         BuffSystem.Buffs.Clear();
-        LoadMainScene();
-        Player.Wait(12);
-        Player.Call("UI", "MainUI.Goto_Street", null);
-        Player.Wait(2.5f);
+        EnterStreet();
         Run.TrapSys.Clear();                 // its static list keeps the traps of earlier tests
         Run.GameStart(MainScene.YardGroup, true);
         Player.Wait(1.5f);
@@ -60,12 +54,6 @@ public class LootTests : GameTest
     {
         Vector3 p = target.transform.position;
         DragWorld(p + Vector3.left * 0.4f, p + Vector3.right * 0.4f, 0.1f);
-    }
-
-    void WaitUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += Player.FrameTime) StandIn.Frame(Player.FrameTime);
-        Assert.True(done(), "not reached in " + seconds + " s");
     }
 
     [Fact]

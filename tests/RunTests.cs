@@ -11,32 +11,12 @@ public class RunTests : GameTest
 {
     static Game Run { get { return MainScene.GameMain; } }
     static Data_Stage Stage(string name) { return MainScene.FirstGroup.transform.Find(name).GetComponent<Data_Stage>(); }
-    static string TextAt(string path) { return Player.Find(path).GetComponent<Text>().text; }
-
-    /// <summary>The street after the logos and the start menu, without the opening story.</summary>
-    void EnterStreet()
-    {
-        MainData.isFirstGame = false;
-        Game.isFighting = false;
-        ViewTouch.isTouchable = true;
-        LoadMainScene();
-        Player.Wait(12);
-        Player.Call("UI", "MainUI.Goto_Street", null);
-        Player.Wait(2.5f);
-    }
 
     /// <summary>The Teleport building's start button, pressed in the street.</summary>
     void StartRun()
     {
         EnterStreet();
         Player.Call("Game", "GameStart", null);
-    }
-
-    /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
-    void WaitUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += Player.FrameTime) StandIn.Frame(Player.FrameTime);
-        Assert.True(done(), "not reached in " + seconds + " s");
     }
 
     [Fact]

@@ -11,7 +11,6 @@ public class SkillTests : GameTest
 {
     const string JumpButton = "Game/GameUI/Skills/Skill(Clone)#1", WeaponButton = "Game/GameUI/Skills/Skill(Clone)#2";
     static Game Run { get { return MainScene.GameMain; } }
-    static string TextAt(string path) { return Player.Find(path).GetComponent<Text>().text; }
     static string HitMsg { get { return TextAt("Game/GameUI/Msg/HitMsg"); } }
     static string SkillPower { get { return TextAt("Game/GameUI/SkillPower/Text"); } }
 
@@ -19,23 +18,11 @@ public class SkillTests : GameTest
     /// street past the title march, with its skill buttons loaded.</summary>
     void StartRun(string stage)
     {
-        MainData.isFirstGame = false;
-        Game.isFighting = false;
-        ViewTouch.isTouchable = true;
         FallingSystem.GroupRespond = null;
-        LoadMainScene();
-        Player.Wait(12);
-        Player.Call("UI", "MainUI.Goto_Street", null);
-        Player.Wait(2.5f);
+        EnterStreet();
         if (stage == null) Run.GameStart();
         else Run.GameStart(MainScene.FirstGroup.transform.Find(stage).GetComponent<Data_Stage>(), true);
         Player.Wait(1.5f);
-    }
-
-    void WaitUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += Player.FrameTime) StandIn.Frame(Player.FrameTime);
-        Assert.True(done(), "not reached in " + seconds + " s");
     }
 
     /// <summary>Runs frames until the given count of frames since the symbols came, then taps:
