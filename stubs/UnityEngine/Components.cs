@@ -10,8 +10,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5;
-        public bool orthographic { get; set; } = true;
-        public Color backgroundColor { get; set; }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         public static Camera main
@@ -36,20 +34,11 @@ namespace UnityEngine
         }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
-    public sealed class Canvas : Behaviour
-    {
-        public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
-    }
+    public sealed class Canvas : Behaviour { }
 
     public struct AnimatorStateInfo
     {
         public float length { get; internal set; }
-        public bool IsName(string n) { return n == stateName; }
-        internal string stateName;
     }
 
     public struct AnimatorClipInfo
@@ -67,18 +56,13 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed { get; set; } = 1;
-        public string CurrentState { get; private set; } = "Idle";
+        string state = "Idle";
 
         public void SetBool(string n, bool v) { parameters[n] = v; }
-        public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && (bool)v; }
         public void SetFloat(string n, float v) { parameters[n] = v; }
-        public float GetFloat(string n) { object v; return parameters.TryGetValue(n, out v) ? (float)v : 0; }
-        public void SetInteger(string n, int v) { parameters[n] = v; }
-        public void SetTrigger(string n) { parameters[n] = true; }
-        public void CrossFade(string state, float duration) { CurrentState = state; }
-        public void Play(string state) { CurrentState = state; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 1, stateName = CurrentState }; }
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer) { return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = CurrentState } } }; }
+        public void CrossFade(string stateName, float duration) { state = stateName; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 1 }; }
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer) { return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = state } } }; }
     }
 
     public enum AudioDataLoadState { Unloaded, Loading, Loaded, Failed }
@@ -98,10 +82,8 @@ namespace UnityEngine
         public float spatialBlend { get; set; }
         public float minDistance { get; set; } = 1;
         public float maxDistance { get; set; } = 500;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class AudioListener : Behaviour
@@ -120,14 +102,12 @@ namespace UnityEngine
         Material mat = new Material();
         public bool enabled { get; set; } = true;
         public Material material { get { return mat; } set { mat = value; } }
-        public int sortingOrder { get; set; }
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
     }
 
     public class MeshRenderer : Renderer { }
@@ -158,8 +138,6 @@ namespace UnityEngine
         bool In(int x, int y) { return x >= 0 && y >= 0 && x < width && y < height; }
         public Color GetPixel(int x, int y) { return In(x, y) ? pixels[y * width + x] : Color.clear; }
         public void SetPixel(int x, int y, Color c) { if (In(x, y)) pixels[y * width + x] = c; }
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-        public void SetPixels(Color[] c) { Array.Copy(c, pixels, Math.Min(c.Length, pixels.Length)); }
         public Color32[] GetPixels32() { return pixels.Select(p => (Color32)p).ToArray(); }
         public void SetPixels32(Color32[] c) { for (int i = 0; i < Math.Min(c.Length, pixels.Length); i++) pixels[i] = c[i]; }
         public void Apply() { }
@@ -246,7 +224,6 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public abstract class Collider2D : Behaviour
@@ -309,7 +286,7 @@ namespace UnityEngine
     }
 
     /// <summary>The 2D physics step: moves rigidbodies and sends enter messages to newly touching colliders.</summary>
-    public static class Physics2D
+    static class Physics2D
     {
         public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();

@@ -45,8 +45,6 @@ namespace UnityEngine
             StandIn.Wake(this);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         /// <summary>Unity swaps the Transform for a RectTransform when a UI component is added.</summary>
         internal void UseRectTransform()
         {

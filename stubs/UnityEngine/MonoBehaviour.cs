@@ -53,7 +53,5 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() { foreach (var co in StandIn.coroutines) if (co.owner == (object)this) co.done = true; }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -34,7 +34,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { if (!Gone(obj)) StandIn.QueueDestroy(obj); }
         public static void Destroy(Object obj, float t) { if (!Gone(obj)) StandIn.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!Gone(obj)) StandIn.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -203,8 +202,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent) { }
     }
 
     public class ScriptableObject : Object

@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get { return scale; } set { scale = Math.Max(0, value); } }
@@ -63,7 +62,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && !mouse && mousePrev; }
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !keysPrev.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && keysPrev.Contains(key); }
 
         /// <summary>Stand-in only: the left mouse button at a screen position, held until changed.</summary>
         public static void SetMouse(Vector2 position, bool pressed) { mousePosition = position; mouse = pressed; }
@@ -108,19 +106,15 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static void OpenURL(string url) { StandIn.OpenedURL = url; Debug.Log("OpenURL " + url); }
         public static void Quit() { StandIn.QuitRequested = true; Debug.Log("Application.Quit"); }
         public static void LoadLevel(string name) { StandIn.RequestScene(name); }
-        public static string loadedLevelName { get { return StandIn.SceneName; } }
     }
 
     public static class Debug
     {
         public static void Log(object message) { StandIn.Log(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log(message); }
-        public static void LogException(Exception e) { StandIn.Report(e); }
     }
 
     /// <summary>Kept as a text file in Folder (one key and value per line, escaped).</summary>
@@ -157,11 +151,8 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Values[key] = value; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
-        public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-        public static int GetInt(string key, int defaultValue = 0) { int v; return int.TryParse(GetString(key, null), out v) ? v : defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
         public static void Save()
         {
             Directory.CreateDirectory(Folder);
@@ -224,7 +215,6 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static Color ambientSkyColor { get; set; }
-        public static Color ambientLight { get; set; }
     }
 
     public static class RectTransformUtility

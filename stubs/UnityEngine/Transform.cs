@@ -23,7 +23,6 @@ namespace UnityEngine
         internal string Path() { return parentT == null ? name : parentT.Path() + "/" + name; }
 
         public virtual Vector3 localPosition { get { return lp; } set { lp = value; } }
-        public Quaternion localRotation { get { return lr; } set { lr = value; } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
         public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 
@@ -88,8 +87,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string n) { return Find(n); }
-        public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
-        public void SetAsLastSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Add(this); } }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
@@ -98,7 +95,6 @@ namespace UnityEngine
             if (relativeTo == Space.Self) lr = lr * Quaternion.Euler(eulers);
             else rotation = Quaternion.Euler(eulers) * rotation;
         }
-        public void Translate(Vector3 v) { position += v; }
     }
 
     public sealed class RectTransform : Transform

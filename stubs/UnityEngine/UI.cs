@@ -19,9 +19,7 @@ namespace UnityEngine.UI
     {
         Color graphicColor = Color.white;
         public virtual Color color { get { return graphicColor; } set { graphicColor = value; } }
-        public float CurrentAlpha { get; private set; } = 1;
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { CurrentAlpha = alpha; }
-        public void CrossFadeColor(Color target, float duration, bool ignoreTimeScale, bool useAlpha) { }
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { }
     }
 
     public class MaskableGraphic : Graphic { }
@@ -29,9 +27,7 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         Sprite imageSprite;
-        float fill = 1;
         public Sprite sprite { get { return imageSprite; } set { imageSprite = value; } }
-        public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
     }
 
     public class Text : MaskableGraphic
@@ -42,7 +38,6 @@ namespace UnityEngine.UI
         public string text { get { return content; } set { content = value ?? ""; } }
         public Font font { get { return textFont; } set { textFont = value; } }
         public int fontSize { get { return size; } set { size = value; } }
-        public TextAnchor alignment { get; set; }
         /// <summary>An estimate: half the font size per character of the longest line.</summary>
         public float preferredWidth
         {
@@ -57,15 +52,11 @@ namespace UnityEngine.UI
     {
         Color effect = new Color(0, 0, 0, 0.5f);
         public Color effectColor { get { return effect; } set { effect = value; } }
-        public Vector2 effectDistance { get; set; } = new Vector2(1, -1);
     }
 
     public class Outline : Shadow { }
 
-    public class Selectable : UIBehaviour
-    {
-        public bool interactable { get; set; } = true;
-    }
+    public class Selectable : UIBehaviour { }
 
     public class Button : Selectable { }
 
@@ -73,11 +64,7 @@ namespace UnityEngine.UI
     {
         float v;
         public float value { get { return v; } set { v = Mathf.Clamp01(value); } }
-        public float size { get; set; } = 0.2f;
     }
 
-    public class Mask : UIBehaviour
-    {
-        public bool showMaskGraphic { get; set; } = true;
-    }
+    public class Mask : UIBehaviour { }
 }
