@@ -115,7 +115,7 @@ public class Player
         StandIn.Frame(FrameTime);
     }
 
-    /// <summary>The stand-in for the screen: active objects with their world positions, and the text they show.</summary>
+    /// <summary>The stand-in for the screen: active objects, but none a disabled Canvas holds, with their world positions, and the text they show.</summary>
     public void Show(string path)
     {
         var roots = path == null ? StandIn.SceneObjects().Where(g => g.transform.parent == null).ToList() : new[] { Find(path) }.ToList();
@@ -124,7 +124,7 @@ public class Player
 
     void Show(Transform t, int depth)
     {
-        if (!t.gameObject.activeInHierarchy) return;
+        if (!t.gameObject.activeInHierarchy || t.GetComponent<Canvas>()?.enabled == false) return;
         Vector3 p = t.position;
         var text = t.GetComponent<Text>();
         output.WriteLine(new string(' ', depth * 2) + t.name + string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##})", p.x, p.y)

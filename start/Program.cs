@@ -1,5 +1,5 @@
 // The start: plays the part of the Unity player. It loads MainScene (behind the expiry check: no
-// boot scene is built) and then runs one player command a line from standard input until it ends.
+// boot scene is built) and then runs one player command a line from standard input until it ends or the game quits.
 using System;
 using UnityEngine;
 
@@ -12,7 +12,7 @@ static class Program
         StandIn.LoadScene("MainScene");
         var player = new Player(Console.Out);
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!StandIn.QuitRequested && (line = Console.ReadLine()) != null)
             player.Run(line);
     }
 }

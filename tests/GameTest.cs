@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -20,6 +21,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         PlayerPrefs.Folder = prefs;
+        CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;   // the English table, whatever the machine's language
         StandIn.Reset();
         StandIn.Log = Log.Add;
         BulletTime.CancelAll();

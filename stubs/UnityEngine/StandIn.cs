@@ -78,7 +78,7 @@ namespace UnityEngine
             suspend = 0; pendingScene = null; SceneName = null; QuitRequested = false; OpenedURL = null;
             Time.Reset(); Input.Reset(); PlayerPrefs.Reload(); Physics2D.Reset();
             Application.platform = RuntimePlatform.WindowsPlayer;
-            Application.systemLanguage = SystemLanguage.English;
+            Application.systemLanguage = Application.MachineLanguage();
             Random.InitState(1);
         }
 

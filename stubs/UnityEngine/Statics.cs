@@ -105,10 +105,22 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        public static SystemLanguage systemLanguage { get; set; } = MachineLanguage();
         public static void OpenURL(string url) { StandIn.OpenedURL = url; Debug.Log("OpenURL " + url); }
         public static void Quit() { StandIn.QuitRequested = true; Debug.Log("Application.Quit"); }
         public static void LoadLevel(string name) { StandIn.RequestScene(name); }
+
+        /// <summary>The device's language, as Unity reads it: here the machine's UI culture (LANG); the invariant one is English.</summary>
+        internal static SystemLanguage MachineLanguage()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentUICulture;
+            if (culture.TwoLetterISOLanguageName == "zh")
+                return culture.Name == "zh-TW" || culture.Name == "zh-HK" ? SystemLanguage.ChineseTraditional
+                    : culture.Name == "zh-CN" ? SystemLanguage.ChineseSimplified : SystemLanguage.Chinese;
+            if (culture.Equals(System.Globalization.CultureInfo.InvariantCulture)) return SystemLanguage.English;
+            string name = new System.Globalization.CultureInfo(culture.TwoLetterISOLanguageName).EnglishName;
+            return Enum.TryParse(name, out SystemLanguage language) ? language : SystemLanguage.Unknown;
+        }
     }
 
     public static class Debug
