@@ -80,12 +80,11 @@ public class CharacterScript : MonoBehaviour
         NowLookAt = InLook;
         if (InLook == "Left")
         {
-            // Rotate is relative, so calling this twice with "Left" turns the character back.
-            Self_RT.Rotate(new Vector3(0, -180, 0));
+            Self_RT.localEulerAngles = new Vector3(0, 180, 0);
         }
         else
         {
-            Self_RT.Rotate(Vector3.zero);
+            Self_RT.localEulerAngles = Vector3.zero;
         }
     }
 
@@ -171,7 +170,8 @@ public class CharacterScript : MonoBehaviour
                 DoEvent.AddEvent(new[] {"Move", i.ToString()});
             }
         }
-        ChangeColor(new Color(1, 1, 1, 1));
+        // Alpha is kept, so a character placed off stage still fades in while it walks.
+        ChangeColor(new Color(1, 1, 1, Self_Image.color.a));
         DoEvent.AddEvent(new[] {"Jump", "null"});
         EventNext();
     }

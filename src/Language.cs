@@ -81,9 +81,8 @@ public class Language : MonoBehaviour {
     static void GetTable() {
         TextAsset ta = Resources.Load<TextAsset>(Path + "/Index");
         string file = ta.text;
-        // Each Index line is "name,file"; a line without a comma, like a trailing blank one,
-        // throws here.
-        var langs = file.Split(new char[] { '\n' });
+        // Each Index line is "name,file"; blank lines, like a trailing one, are skipped.
+        var langs = file.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         foreach(var line in langs) {
             var d = line.Split(new char[] { ',' });
             LanguageData lang = new LanguageData();

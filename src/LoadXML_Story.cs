@@ -9,8 +9,9 @@ public class LoadXML_Story : LoadXML
 
     public List<StoryData> GetDataByName(string InDataName)
     {
-        // Every StoryData node under Story is read; OutData is never cleared, so each call adds to
-        // the same list.
+        // Every StoryData node under Story is read into a new list, so each call returns only
+        // that file's lines.
+        OutData = new List<StoryData>();
         this.SetNodes_Path("Story/StoryData");
         ReadFile(InDataName);
         WashData();

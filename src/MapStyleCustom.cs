@@ -21,7 +21,7 @@ public class MapStyleCustom
         while (X_pos < mainLayer.size.x)
         {
             MapStyleGround ground = style.MainGrounds[Random.Range(0, style.MainGrounds.Count)];
-            X_pos += ground.Create(Vector3.right * X_pos, mainLayer.transform, X_pos, width , before);
+            X_pos += ground.Create(Vector3.right * X_pos, mainLayer.transform, X_pos, mainLayer.size.x , before);
             before = ground;
         }
         X_pos = 0;
@@ -40,7 +40,7 @@ public class MapStyleCustom
             {
                 MapStyleGround ground = layer.Grounds[Random.Range(0, layer.Grounds.Count)];
                 Vector3 calcPos = Vector3.right * X_pos + Vector3.up * layer.Y_Offset;
-                X_pos += ground.Create(calcPos, mainLayer.transform, X_pos, width , before, layer.isFlip, layer.ObjectScale);
+                X_pos += ground.Create(calcPos, mainLayer.transform, X_pos, mainLayer.size.x , before, layer.isFlip, layer.ObjectScale);
                 before = ground;
             }
             X_pos = 0;

@@ -67,7 +67,7 @@ public class PassersScript : MonoBehaviour {
 		RandomSpeed();InitSet_Set();SetBornPos_InitBorn();
 		// The resting height is captured after the spawn position is set; Update treats any y at
 		// or below it as standing on the ground.
-		InitPos = transform.localPosition;
+		InitPos = transform.position;
 		gameObject.SetActive(true);NextAnim();SW = true;
 	}
 	/// <summary>

@@ -89,9 +89,7 @@ public class RandomBorn : MonoBehaviour {
 	/// </summary>
 	/// <returns>出生物件</returns>
 	private GameObject RandomObj(){
-		// The range starts at 1, so element 0 is never picked and the array needs at least two
-		// entries.
-		int NowNum = Random.Range(1,ObjLs.Length);
+		int NowNum = Random.Range(0,ObjLs.Length);
 		return ObjLs[NowNum];
 	}
 	

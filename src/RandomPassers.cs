@@ -50,8 +50,9 @@ public class RandomPassers : MonoBehaviour {
 	/// </summary>
 	private void Born(){
 		CurrentPasserLs.Clear();
-		// The integer Range excludes the maximum, so 3 or 4 passers are created.
-		int Num = Random.Range(MinPassersNum,MaxPassersNum);
+		// The integer Range excludes the maximum, so 3 or 4 passers are created, or as many as
+		// there are sources when fewer.
+		int Num = Mathf.Min(Random.Range(MinPassersNum,MaxPassersNum), SaveLs.Count);
 		// Passers are spaced evenly with gaps at both ends. For example, a width of 20 with 4
 		// passers gives a spacing of 4, placing them at x = 4, 8, 12 and 16.
 		float Width = (MaxFloor_X / (Num + 1));
@@ -76,8 +77,8 @@ public class RandomPassers : MonoBehaviour {
 	/// </summary>
 	/// <returns>群眾來源物件</returns>
 	private GameObject GetRandomPassers(){
-		// Retries until it finds a source not yet used in this batch. It keeps recursing forever
-		// if the batch is larger than SaveLs.
+		// Retries until it finds a source not yet used in this batch; Born keeps the batch no
+		// larger than SaveLs.
 		int id = Random.Range(0,SaveLs.Count);
 		GameObject RanObj = SaveLs[id];
 		if(CurrentPasserLs.Contains(RanObj)){

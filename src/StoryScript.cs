@@ -46,12 +46,12 @@ public class StoryScript : MonoBehaviour
 
 		public void Init (string InStoryName)
 		{
-				// Next() runs before SW is set, so the first line is started here and Update only
-				// takes over afterwards.
+				// SW is set before Next(), so a story with no lines stays ended; the first line is
+				// started here and Update only takes over afterwards.
 				RunData = LoadXMLByName (InStoryName);
 				isSkip = false;
-				Next ();
 				SW = true;
+				Next ();
 		}
 
 		public void Init_isPassers (string InContent)
@@ -172,7 +172,7 @@ public class StoryScript : MonoBehaviour
 
 		public void Btn_CloseHistory ()
 		{
-				NowLookDialog.GetComponent<Text> ().text = NowData.Content;
+				NowLookDialog.GetComponent<Text> ().text = NowContent;
 				isTriangle = true;
 				isTypewriterMod = false;
 				RunTriangle ();
@@ -284,7 +284,12 @@ public class StoryScript : MonoBehaviour
 		private void isSkip_Run ()
 		{
 				// "null" is the data's marker for an absent field, not a C# null.
-				if (NowData.Character != "null") {
+				if (NowData.Type == "Disappear") {
+						GameObject Gone = GetCharacterByName (NowData.Character + "_" + NowData.Name);
+						if (Gone != null) {
+								DelCharacterByObj (Gone);
+						}
+				} else if (NowData.Character != "null") {
 						if (!ConfirmCharacter (NowData.Character, NowData.Name)) {
 								BornCharacter (NowData.Character, NowData.Name, NowData.Position, NowData.LookAt);
 

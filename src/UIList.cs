@@ -64,7 +64,9 @@ public class UIList : MonoBehaviour {
 
         }
 
-        closePevDisplay();
+        // Opening the current screen again keeps it open; the street never becomes current, so
+        // opening it still closes the screen under it.
+        if (PevDisplay != NowDisplay || Name == "Street") closePevDisplay();
     }
 
     /// <summary>

@@ -146,6 +146,8 @@ public class ViewerHero : UI_View
     {
         ClearEquipInfo();
         Masker.Reflash();
+        // An empty slot shows no name, text or rows.
+        if (EquipData == null) { EquipInfo_Name.text = EquipInfo_Text.text = string.Empty; return; }
         EquipInfo_Name.text = Language.GetText(EquipData.ItemName);
         Dictionary<string, string> list = new Dictionary<string, string>();
 

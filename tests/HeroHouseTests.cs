@@ -80,6 +80,20 @@ public class HeroHouseTests : GameTest
     }
 
     [Fact]
+    public void AnEmptySlotShowsNoItem()
+    {
+        OpenHouse();
+        MainData.Hero.Helmet = null;
+        Player.Call(House + "/Team", "Display", null);
+        Player.Call(House + "/Team", "Select", House + "/Team/Hero");
+        Player.Call(House + "/Hero", "SelectEquipField", House + "/Hero/Helmet");
+        var hero = View<ViewerHero>("Hero");
+        Assert.Equal("", hero.EquipInfo_Name.text);
+        Assert.False(hero.Icon_Helmet.enabled);
+        Assert.Empty(StandIn.Errors);
+    }
+
+    [Fact]
     public void AdornmentZeroFitsBothSlotsAnyOtherOnlyOne()
     {
         OpenHouse();

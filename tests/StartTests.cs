@@ -73,7 +73,7 @@ public class StartTests : GameTest
     public void TitleSquadMarchesRightThenANewMapIsMade()
     {
         LoadMainScene();
-        MainScene.MainUi.StartMenu.StageLengeh = 20;   // the march reaches the stage end (x 16) in 7 steps; below the screen width (16) DrawMainGround never ends
+        MainScene.MainUi.StartMenu.StageLengeh = 20;   // the march reaches the stage end (x 16) in 7 steps
         Player.Wait(LogosEnd + 1.5f);
         Transform hero = Find("Allys/Hero").transform.GetChild(0);
         float x0 = hero.position.x;
@@ -85,6 +85,35 @@ public class StartTests : GameTest
         Assert.True(hero == null);   // the squad was cleared and loaded anew at the start of a new map
         Transform next = Find("Allys/Hero").transform.GetChild(0);
         Assert.True(next.position.x < 8);   // back at the start; the squad had reached x 16
+        NoExceptionLogged();
+    }
+
+    [Fact]
+    public void AMapNarrowerThanTheScreenOrThanALayerIsStillFinished()
+    {
+        LoadMainScene();
+        MapStyle style = MainScene.MainUi.StartMenu.StageLs[0];
+        style.GroundLayers[0].LayerScale = 2;   // layer 1 is twice the stage
+        var make = System.Threading.Tasks.Task.Run(() => MainScene.Map.Create(style, 10));   // the screen is 16 wide
+        Assert.True(make.Wait(10000), "the map is never finished");
+        Assert.True(StageScene.GetLayer(0).transform.childCount * 4 >= 16);   // ground tiles are 4 wide
+        Assert.True(StageScene.GetLayer(1).transform.childCount * 4 >= 20);
+    }
+
+    [Fact]
+    public void TheStreetFillsUpFromOneCloudAndTwoPassers()
+    {
+        EnterStreet();
+        var clouds = MainScene.Street.Cloud[0].GetComponent<RandomBorn>();
+        clouds.ObjLs = new[] { clouds.ObjLs[0] };
+        Object.Destroy(MainScene.Street.Passers.GetChild(3).gameObject);
+        Object.Destroy(MainScene.Street.Passers.GetChild(2).gameObject);
+        MainScene.Street.SetEnable(false);
+        Player.Wait(0.1f);
+        MainScene.Street.SetEnable(true);
+        Player.Wait(0.1f);
+        Assert.True(Object.FindObjectsOfType<Cloud>().Length >= clouds.MinNum);
+        Assert.Equal(2, Object.FindObjectsOfType<AIStronghold>().Count(p => p.name.StartsWith("Passer")));
         NoExceptionLogged();
     }
 
@@ -143,6 +172,11 @@ public class StartTests : GameTest
         LoadMainScene();
         Assert.Equal("Tap to start", Language.GetText(1));
         Assert.Equal("#English@99999", Language.GetText(99999));
+
+        StandIn.RegisterResource("Language/Index", new TextAsset(Resources.Load<TextAsset>("Language/Index").text + "\n"));
+        LoadMainScene();   // an index ending in a newline, as editors save it
+        Assert.Equal("Tap to start", Language.GetText(1));
+        NoExceptionLogged();
     }
 
     [Fact]

@@ -111,4 +111,35 @@ public class StoryTests : GameTest
         Call(StoryUI, "Next");
         Assert.Equal("It is at the end of the street. Tap the staff there to hear them!", Said(2));
     }
+
+    [Fact]
+    public void AnActorFadesInAndSkipLeavesWhoStaysFacingTheLastWay()
+    {
+        const string Line = "<StoryData><Background>null</Background><Name>{0}</Name><Character>Chick</Character><Position>{1}</Position>"
+            + "<LookAt>{2}</LookAt><Type>{3}</Type><Content>{4}</Content>{5}</StoryData>";
+        string[] lines = {
+            string.Format(Line, 2000, 2, "Left", "MoveIn", "null", ""),   // Pip comes in from slot 6
+            string.Format(Line, 2000, 2, "Left", "Talk", 2002, ""),
+            string.Format(Line, 2000, 2, "Right", "Talk", 2003, ""),
+            string.Format(Line, 2001, 4, "Left", "Talk", 2005, ""),
+            string.Format(Line, 2001, 4, "Left", "Disappear", "null", ""),
+            string.Format(Line, 2000, 2, "Right", "QA", 2004, "<Answer do=\"null\">Yes</Answer>") };
+        StandIn.RegisterResource("XMLData/Skipped", new TextAsset("<Story>" + string.Concat(lines) + "</Story>"));
+        LoadMainScene();
+        Player.Wait(0.1f);
+        MainScene.Screens.Open("Story");
+        Player.Find("UI/Story").GetComponent<StoryAPI>().PlayStoryByName("Skipped");
+        Image pip = Player.Find(StoryUI + "/Characters/Chick_Pip").GetComponent<Image>();
+        Assert.Equal(0, pip.color.a);   // placed off stage transparent, it fades in on its way
+
+        Player.Wait(3);
+        Call(StoryUI, "Btn_Skip");
+        Player.Wait(0.1f);
+        Assert.Equal(new[] { "Yes" }, Answers());
+        Assert.Equal(new[] { "Chick_Pip" }, Story.BornPositionFA.GetComponentsInChildren<CharacterScript>().Select(c => c.name));
+        Assert.Equal(0, pip.rectTransform.localEulerAngles.y, 3);   // turned right by a skipped line
+        var loader = Story.GetComponent<LoadXML_Story>();
+        loader.GetDataByName("DevelopersStaff_Mia");
+        Assert.Equal(2, loader.GetDataByName("DevelopersStaff_Mia").Count);   // that file's two lines, not again the first call's
+    }
 }
