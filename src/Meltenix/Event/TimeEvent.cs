@@ -125,7 +125,7 @@ namespace Meltenix.Event {
             }
             RemoveList = new List<TimeEventSub>();
 
-			foreach (TimeEventSub E in Events) {
+			foreach (TimeEventSub E in Events.ToArray()) {
 
                 if (E.Update(deltaTime))
                 {
