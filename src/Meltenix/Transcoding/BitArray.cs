@@ -82,20 +82,20 @@ namespace Meltenix.Transcoding{
 				}
 				string r = string.Empty;
 
-				int start = -1;
+				int? start = null;
 				int last =  -1;
 
 				// Goes one past max so the last run gets closed and written out.
 				for( int i = min ; i <= max + 1; i ++){
 					if (content.ContainsKey (i)) {
 
-						if( start == -1){
+						if( start == null){
 							start = i ;
 						}
 
 						last = i;
 
-					} else if( start != -1){
+					} else if( start != null){
 						
 
 						if( start == last ){
@@ -110,7 +110,7 @@ namespace Meltenix.Transcoding{
 							r += ","; 
 						}
 
-						start = last = -1;
+						start = null;
 
 					}
 
