@@ -123,15 +123,10 @@ namespace Meltenix.Transcoding
                 Cut = "&";
             }
 
-            // An empty name leaves Value as it was, so the pairs are appended to the old text
-            // instead of starting fresh.
-            if (name.Length > 0)
+            Value = Zip(name);
+            if (Dic.Count > 0)
             {
-                Value = Zip(name);
-                if (Dic.Count > 0)
-                {
-                    Value += '?';
-                }
+                Value += '?';
             }
 
             int Index = 0;
@@ -208,14 +203,21 @@ namespace Meltenix.Transcoding
         }
 
         /// <summary>
-        /// Removes this node from its parent under its own name and clears the link. The return
-        /// value is false when there was no parent.
+        /// Removes this node from its parent under the key that holds it and clears the link. The
+        /// return value is false when there was no parent.
         /// </summary>
         public bool Detach()
         {
             if (_pev != null)
             {
-                _pev.Remove(name);
+                foreach (string key in _pev.Keys)
+                {
+                    if ((object)_pev[key] == this)
+                    {
+                        _pev.Remove(key);
+                        break;
+                    }
+                }
                 _pev = null;
                 return true;
             }
