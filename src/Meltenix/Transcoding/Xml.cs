@@ -58,13 +58,8 @@ namespace Meltenix.Transcoding
             Name = data.Name;
             Node = data;
             _Pev = p;
-            // Nodes without children leave Next and Attributes null. This includes attributes on
-            // leaf elements, and indexing such a node throws.
-            if (data.ChildNodes.Count > 0)
-            {
-                Next = CreateNextData(data.ChildNodes);
-                Attributes = CreateAttributesData(Node.Attributes);
-            }
+            Next = CreateNextData(data.ChildNodes);
+            Attributes = CreateAttributesData(Node.Attributes);
         }
 
         public Xml this[string index]
