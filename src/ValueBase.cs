@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Meltenix.Transcoding;
 
 /// <summary>
@@ -43,12 +44,9 @@ public class ValueBase
         }
     }
 
-    /// <summary>
-    /// Empty text throws here, because data[0] is read before any length check.
-    /// </summary>
     static bool ArrayCheck(string data)
     {
-        if (data[0] == '[' && data[data.Length - 1] == ']')
+        if (data.Length > 0 && data[0] == '[' && data[data.Length - 1] == ']')
         {
             return true;
         }
@@ -138,7 +136,7 @@ public class ValueBase
         {
             return l.ToArray();
         }
-        string[] data = s.Substring(1, s.Length - 2).Split(',');
+        string[] data = s.Substring(1, s.Length - 2).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         foreach (string str in data)
         {
             l.Add((int)new ValueBase(str));
@@ -146,7 +144,7 @@ public class ValueBase
         return l.ToArray();
     }
     /// <summary>
-    /// Example: {1,2} becomes "[1,2]". An empty array fails on Substring(0, -1).
+    /// Example: {1,2} becomes "[1,2]", and an empty array "[]".
     /// </summary>
     public static implicit operator  ValueBase(int[] d)
     {
@@ -156,12 +154,12 @@ public class ValueBase
             s += str + ",";
         }
 
-        s = ArrayString(s.Substring(0, s.Length - 1));
+        s = ArrayString(s.TrimEnd(','));
         return new ValueBase(s);
     }
     /// <summary>
     /// Elements are split on ",," when that appears, otherwise on ','. Commas inside an element are
-    /// unzipped afterwards.
+    /// unzipped afterwards. A separator at the end closes the last element and adds none.
     /// </summary>
     public static implicit operator string[](ValueBase d)
     {
@@ -177,16 +175,20 @@ public class ValueBase
         {
             cut = ",,";
         }
-        string[] data = StringUtility.Split(s, cut);
+        string[] data = s.Split(new string[] { cut }, StringSplitOptions.None);
         foreach (string str in data)
         {
             l.Add(StringUtility.CharUnzip(str, ','));
         }
+        if (l[l.Count - 1].Length == 0)
+        {
+            l.RemoveAt(l.Count - 1);
+        }
         return l.ToArray();
     }
     /// <summary>
-    /// One element containing ',' switches the whole array to the ",," separator so embedded commas
-    /// stay unambiguous.
+    /// One element containing ',', or an empty one, switches the whole array to the ",," separator,
+    /// which then also ends the last element, so embedded commas and empty elements stay unambiguous.
     /// </summary>
     public static implicit operator  ValueBase(string[] d)
     {
@@ -195,7 +197,7 @@ public class ValueBase
         string cut = ",";
         foreach (string str in d)
         {
-            if (str.Contains(","))
+            if (str.Contains(",") || str.Length == 0)
             {
                 cut = ",,";
             }
@@ -206,7 +208,7 @@ public class ValueBase
             s += str + cut;
         }
 
-        s = ArrayString(s.Substring(0, s.Length - cut.Length));
+        s = ArrayString(cut.Length > 1 ? s : s.TrimEnd(','));
         return new ValueBase(s);
     }
     public static implicit operator float[](ValueBase d)
@@ -218,10 +220,10 @@ public class ValueBase
         {
             return l.ToArray();
         }
-        string[] data = s.Substring(1, s.Length - 2).Split(',');
+        string[] data = s.Substring(1, s.Length - 2).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         foreach (string str in data)
         {
-            l.Add((float)new ValueBase(str));
+            l.Add(float.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0);
         }
         return l.ToArray();
     }
@@ -230,10 +232,10 @@ public class ValueBase
         string s = string.Empty;
         foreach (float str in d)
         {
-            s += str + ",";
+            s += str.ToString(CultureInfo.InvariantCulture) + ",";
         }
 
-        s = ArrayString(s.Substring(0, s.Length - 1));
+        s = ArrayString(s.TrimEnd(','));
         return new ValueBase(s);
     }
     public static implicit operator bool[](ValueBase d)
@@ -245,7 +247,7 @@ public class ValueBase
         {
             return l.ToArray();
         }
-        string[] data = s.Substring(1, s.Length - 2).Split(',');
+        string[] data = s.Substring(1, s.Length - 2).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         foreach (string str in data)
         {
             l.Add((bool)new ValueBase(str));
@@ -260,7 +262,7 @@ public class ValueBase
             s += str + ",";
         }
 
-        s = ArrayString(s.Substring(0, s.Length - 1));
+        s = ArrayString(s.TrimEnd(','));
         return new ValueBase(s);
     }
 }
