@@ -85,9 +85,7 @@ public class WeightDice<T>
     {
         foreach (var item in faces)
         {
-            // Comparison is by reference after boxing, so value types never match and each Add
-            // appends a new face.
-            if ((object)item.obj == (object)obj)
+            if (Equals(item.obj, obj))
             {
                 return true;
             }
@@ -100,7 +98,7 @@ public class WeightDice<T>
     {
         foreach (DiceFace item in faces)
         {
-            if ((object)item.obj == (object)obj)
+            if (Equals(item.obj, obj))
             {
                 return item;
             }
