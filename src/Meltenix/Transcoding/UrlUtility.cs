@@ -13,9 +13,9 @@ namespace Meltenix.Transcoding
         }
 
         /// <summary>
-        /// The type name becomes the Url name and each supported public field becomes a pair. Other
-        /// field types are skipped unless isReadClass is true, in which case they are serialized
-        /// recursively as nested Urls.
+        /// The type name becomes the Url name and each supported public field that is not null becomes a
+        /// pair. Other field types are skipped unless isReadClass is true, in which case they are
+        /// serialized recursively as nested Urls.
         /// </summary>
         public static Url ReadClass(object In, bool isReadClass)
         {
@@ -25,6 +25,10 @@ namespace Meltenix.Transcoding
             foreach (FieldInfo eachMenber in menberList)
             {
                 object ob = eachMenber.GetValue(In);
+                if (ob == null)
+                {
+                    continue;
+                }
                 if (eachMenber.FieldType == typeof(float))
                 {
                     A[eachMenber.Name] = (float)ob;
@@ -65,7 +69,6 @@ namespace Meltenix.Transcoding
                 {
                     if (isReadClass)
                     {
-                        // A null field value here would fail on GetType inside the recursive call.
                         A[eachMenber.Name] = ReadClass(eachMenber.GetValue(In), isReadClass);
                     }
                     else
