@@ -43,14 +43,14 @@ public class Blender2D : MonoBehaviour
                     continue;
                 }
 
-                float r = backC.r * (1 - Top.a) + Top.r * Top.a;
-                float g = backC.g * (1 - Top.a) + Top.g * Top.a;
-                float b = backC.b * (1 - Top.a) + Top.b * Top.a;
+                float r = backC.r * backC.a * (1 - Top.a) + Top.r * Top.a;
+                float g = backC.g * backC.a * (1 - Top.a) + Top.g * Top.a;
+                float b = backC.b * backC.a * (1 - Top.a) + Top.b * Top.a;
                 // Result alpha is the top alpha plus whatever of the bottom shows through, e.g.
-                // 0.5 over 0.5 gives 0.75.
+                // 0.5 over 0.5 gives 0.75; the colour sums are divided by it.
                 float a = backC.a * (1 - Top.a) + Top.a;
 
-                down.SetPixel(x, y, new Color(r, g, b, a));
+                down.SetPixel(x, y, new Color(r / a, g / a, b / a, a));
             }
         }
 
@@ -69,13 +69,12 @@ public class Blender2D : MonoBehaviour
             if (isLeft)
             {
 
-                // Starts at x = width, one column past the last pixel, and works toward the
-                // center.
-                for (int x = right.width; x > Mathf.Round(right.width / 2f); x--)
+                // Starts at the last column and works toward the center.
+                for (int x = right.width - 1; x > Mathf.Round(right.width / 2f); x--)
                 {
                     Color backC = right.GetPixel(x, y);
                     Color Top = left.GetPixel(x, y);
-                    // For width 100: x = 100 gives (100 - 50) / 50 / 2 = 0.5, and near the center
+                    // For width 100: x = 99 gives (99 - 50) / 50 / 2 = 0.49, and near the center
                     // it goes toward 0.
                     float smooth = (x - Mathf.Round(right.width / 2f)) / Mathf.Round(right.width / 2f) / 2f;
                     Top.a = Mathf.Min(Mathf.Min(smooth, Top.a), backC.a);
