@@ -1,3 +1,5 @@
+using Meltenix.Event;
+using Meltenix.Transcoding;
 using UnityEngine;
 using Xunit;
 
@@ -53,5 +55,41 @@ public class RuleTests : GameTest
         Assert.Equal(0.2f, hero.GetMpr(), 3);
         Assert.Equal(0.04f, hero.GetHpr(), 3);
         Assert.Equal(0.2f, hero.GetCDr(), 3);
+    }
+
+    class Ticker
+    {
+        public int pings, tocks;
+        void Ping() { pings++; TimeEvent.Add(this, 0.1f, "Ping"); }
+        void Tock() { tocks++; }
+    }
+
+    [Fact]
+    public void TimerCallbackCanAddATimer()
+    {
+        var ticker = new Ticker();
+        TimeEvent.Add(ticker, 0.1f, "Ping");
+        TimeEvent.Add(ticker, 0.1f, "Tock", true);
+        for (int i = 0; i < 5; i++) StandIn.Frame(0.1f);
+        Assert.Equal(5, ticker.pings);
+        Assert.Equal(5, ticker.tocks);
+    }
+
+    [Fact]
+    public void LeafElementKeepsItsAttributes()
+    {
+        var xml = new Xml("<story><line who=\"Narrator\"/></story>");
+        Assert.Equal("Narrator", (string)xml["line"].Attributes["who"]);
+        Assert.Null(xml["line"]["answer"]);
+    }
+
+    [Fact]
+    public void DiceFindsAnEqualFace()
+    {
+        var dice = new WeightDice<int>();
+        dice.Add(7, 1);
+        dice[7] = 3;
+        Assert.True(dice.Contains(7));
+        Assert.Equal(3, dice[7]);
     }
 }
