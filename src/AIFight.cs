@@ -213,13 +213,13 @@ public class AIFight : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Disabling the component runs OnDisable, which restores BaseFace over "Dead".
+	/// The component is disabled first, so the BaseFace that OnDisable restores gives way to "Dead".
 	/// </summary>
 	public void Die(){
 		ClearTargets();
 		StopAllCoroutines();
+		enabled = false;
 		action.SetBaseFace("Dead");
 		action.SetAnimationBool("Dead");
-		enabled = false;
 	}
 }

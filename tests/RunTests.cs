@@ -48,6 +48,7 @@ public class RunTests : GameTest
 
         WaitUntil(() => team.isAllDead, 15);
         Assert.All(team.EnemyUnits, u => Assert.True(u.HP <= 0));
+        Assert.All(team.EnemyUnits, u => Assert.Equal("Dead", u.GetComponent<UnitSkin>().BaseFace));   // the face they died with
         Assert.Equal(0, Enemys.Count);
         Assert.Contains(Allys.Teams, t => t.HP < t.maxHP);
         WaitUntil(() => MainData.Money > 0, 5);     // the coins they dropped, picked up
