@@ -15,11 +15,12 @@ using UnityEngine;
     protected override Vector3 Update()
     {
         if (TargetisStart == false) return Vector3.zero;
+        float lastTime = _TimeCount;
         _TimeCount += Time.deltaTime;
         // Clamping to TargetTime makes the final frame hit the equality test below exactly.
         if (_TimeCount > TargetTime) _TimeCount = TargetTime;
         float calctime = _TimeCount / TargetTime;
-        Vector3 calc = offset * Time.deltaTime / TargetTime;
+        Vector3 calc = offset * (_TimeCount - lastTime) / TargetTime;
         // Sine over half a turn rises from 0 to 1 and back to 0, so only the change each frame is
         // added as lift.
         float jumping = Mathf.Sin(calctime * Mathf.PI);
@@ -31,9 +32,6 @@ using UnityEngine;
             calc += Vector3.up * Ycount;
             TargetisStart = false;
         }
-       // The last frame always returns zero, so the correction added just above never reaches the
-       // caller.
-       if (_TimeCount == TargetTime) return Vector3.zero;
         return calc;
     }
     /// <summary>

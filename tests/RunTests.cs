@@ -270,6 +270,19 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void AMoveOrderEndsOnItsTarget()
+    {
+        LoadMainScene();
+        Player.Wait(0.1f);
+        MainScene.Squad.LoadTeam();
+        AllyUnit hero = AllyUnit.Hero;
+        Vector3 target = hero.transform.position + new Vector3(3, 0, 0);
+        hero.Move(target, 1, 0.7f);        // a hop of 0.63 s: 18.9 frames
+        Player.Wait(1);
+        Assert.Equal(target.x, hero.transform.position.x, 3);
+    }
+
+    [Fact]
     public void TrapDamageGrowsWithTheStageLevel()
     {
         var traps = Make<TrapSystem>("Traps");
