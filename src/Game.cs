@@ -449,6 +449,7 @@ public class Game : MonoBehaviour
         if (allys.isAllDead && !isGameOver)
         {
             OnGameOver();
+            return;
         }
 
         Invoke("ForwardEvent", ForwardEventTime);

@@ -111,6 +111,7 @@ public class RunTests : GameTest
         Run.GameStart(Stage("Den"), true);   // a run that has reached the boss
         WaitUntil(() => Game.isGameOver, 30);
         Assert.True(Allys.Units.All(u => u.isDead));
+        Assert.False(Run.IsInvoking("ForwardEvent"));   // the march and fight loop has stopped
         Assert.True(Run.LoseDisplayer.gameObject.activeSelf);
         Assert.Equal("Your squad has fallen.", TextAt("Game/GameUI/Lose/Text"));
 
