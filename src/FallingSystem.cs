@@ -223,7 +223,7 @@ public class FallingSystem : MonoBehaviour {
                 // held.
                 if (touch.fingerId == DownTouchID)
                 {
-                    if (touch.phase == TouchPhase.Ended)
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                     {
                         InputUp();
                         DownTouchID = -1;

@@ -110,7 +110,7 @@ public class ViewTouch : MonoBehaviour
                     {
                         target.target.OnInputStay();
                     }
-                    else if (touch.phase == TouchPhase.Ended)
+                    else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                     {
                         target.target.OnInputUp();
                         touchEventDel.Add(target);
@@ -128,8 +128,8 @@ public class ViewTouch : MonoBehaviour
                     if (touch.phase == TouchPhase.Began)
                     {
                         item.OnInputDown();
-                        // A finger stays bound to this object until its touch Ends. Cancelled
-                        // touches are never removed.
+                        // A finger stays bound to this object until its touch Ends or is
+                        // cancelled.
                         touchTargets.Add(new touchEvent(touch.fingerId, item));
                     }
                     item.OnInputOver();

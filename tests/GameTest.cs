@@ -56,6 +56,15 @@ public abstract class GameTest : IDisposable
         Assert.True(done(), "not reached in " + seconds + " s");
     }
 
+    /// <summary>One frame with one finger on the screen, in the given phase (the touch path runs
+    /// on a mobile platform).</summary>
+    protected static void TouchFrame(int finger, TouchPhase phase, Vector2 at)
+    {
+        Input.touches = new[] { new Touch { fingerId = finger, phase = phase, position = at } };
+        StandIn.Frame(Player.FrameTime);
+        Input.touches = new Touch[0];
+    }
+
     protected static string TextAt(string path) { return Player.Find(path).GetComponent<Text>().text; }
 
     protected static T Make<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }

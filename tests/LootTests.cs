@@ -195,6 +195,20 @@ public class LootTests : GameTest
     }
 
     [Fact]
+    public void ATouchTheSystemCancelsLetsGoOfTheDoor()
+    {
+        StartYard();
+        Application.platform = RuntimePlatform.Android;
+        var door = Prop<Door>("Door");
+        Vector3 grip = Screen(door.transform.position + Vector3.up * 1.8f), sky = Screen(door.transform.position + Vector3.up * 5);
+        TouchFrame(0, TouchPhase.Began, grip);
+        TouchFrame(0, TouchPhase.Canceled, grip);
+        TouchFrame(0, TouchPhase.Began, sky);   // the same finger, later, far from the door
+        TouchFrame(0, TouchPhase.Moved, sky + Vector3.up * 100);
+        Assert.Equal(2, door.transform.position.y, 3);
+    }
+
+    [Fact]
     public void CoinsSplitIntoGoldSilverAndCopperAfterGoldFind()
     {
         LoadMainScene();

@@ -166,6 +166,24 @@ public class SkillTests : GameTest
         Assert.Equal("Go", Music.CurrentMusicName);
     }
 
+    [Fact]
+    public void ATouchTheSystemCancelsFreesTheSymbolsForTheNextFinger()
+    {
+        StartRun(null);
+        Application.platform = RuntimePlatform.Android;
+        ManaSystem.Mana = 1;
+        Player.Call(WeaponButton, "Btn_Use", null);
+        Vector2 at = new Vector2(800, 800);
+        int frame = 0;
+        for (; frame < 30; frame++) StandIn.Frame(Player.FrameTime);
+        TouchFrame(0, TouchPhase.Began, at);
+        Assert.Equal("Perfect", HitMsg);
+        TouchFrame(0, TouchPhase.Canceled, at);
+        for (frame += 2; frame < 47; frame++) StandIn.Frame(Player.FrameTime);
+        TouchFrame(1, TouchPhase.Began, at);
+        Assert.Equal("Great", HitMsg);
+    }
+
     /// <summary>Records the power the end of the symbols gives its skill.</summary>
     class PowerRecorder : AttackEvent
     {
