@@ -29,8 +29,8 @@ public class AIAttackJump : AIAttack {
 
 	Vector3 gravity;
 	void MakeExplosion(){
-		if(!isActiveAndEnabled){ return; }
 		projection.Gravity.Gravity = gravity;
+		if(!isActiveAndEnabled){ return; }
 		// Restores vertical momentum from the last frame's y change divided by that frame's time.
 		projection.Gravity.GraviteForce.y = Ydeff/diffTime;
 		// The explosion only spawns if the unit has actually come down low enough.

@@ -98,7 +98,7 @@ public class AIFight : MonoBehaviour {
 				// Units above this height, such as those mid-jump, make no decisions.
 				if(transform.position.y < 2.1f){
 					ReactionTimeCount -= ReactionTime;
-					GetComponent<Animator>().speed = 1/TimeScale;
+					GetComponent<Animator>().speed = TimeScale;
 					List<TargetableObject> targets = ActiveTargets;
 					float half = ReactionTime * 0.5f;
 					float nextTime = ReactionTime + Random.Range(0.0f, half);
@@ -138,9 +138,9 @@ public class AIFight : MonoBehaviour {
 	/// away from it, and skips attacking this turn.
 	/// </summary>
 	bool CheckTargetInMinDistance(List<TargetableObject> ls, float nextTime){
-		// With no targets this returns the origin, which can still trigger the retreat.
+		// With no targets this returns the origin, so the retreat needs a target.
 		Vector2 target = NearTargetPosition(ls);
-		if(Vector2.Distance(target, (Vector2)transform.position) < AttackRangeMin){
+		if(ls.Count > 0 && Vector2.Distance(target, (Vector2)transform.position) < AttackRangeMin){
 			Vector2 disPlus = target - (Vector2)transform.position;
 			Vector2 go = (Vector2)transform.position - disPlus;
 			Move(go, nextTime);

@@ -16,7 +16,7 @@ public class AIMoveJump : AIMove {
         projection.Move(transform.position + projection.FaceForward * MoveSpeed * time * JumpTimeScale, JumpHeight, time * JumpTimeScale);
 
         GetComponent<Animator>().SetBool("Walk", true);
-        GetComponent<Animator>().speed = 1 / time * JumpTimeScale;
+        GetComponent<Animator>().speed = 1 / (time * JumpTimeScale);
         // EndWalk runs when the hop ends; it returns early if the object was deactivated
         // meanwhile.
         Invoke("EndWalk", time * JumpTimeScale);

@@ -106,6 +106,7 @@ public class AllyUnit : TargetableObject {
 		if(astr){
 			astr.Stronghold = movePos;
 		}
+		CancelInvoke("MoveEnd");
 		Invoke("MoveEnd",MoveTime *0.9f);
 	}
 	void MoveEnd(){

@@ -105,7 +105,7 @@ public class FallingSymbol {
 		if (GoodHit) {
 			color += new Color(0.4f, 1, 0.5f, 0.5f);
 			// The increase is a quarter of the remaining alpha, so an alpha of 0.2 gains 0.2.
-			var newalpha = LinkLine.Link.color.a + (1 - LinkLine.Link.color.a) / 4;
+			var newalpha = (1 - LinkLine.Link.color.a) / 4;
 			LinkLine.Link.color += new Color(0, 0, 0, newalpha);
 			LinkLine.LineSize = 0.2f;
 			Skin.transform.localScale = Vector3.one * 0.6f;

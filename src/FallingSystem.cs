@@ -46,9 +46,9 @@ public class FallingSystem : MonoBehaviour {
 
     //開始掉落遊戲
     public void Play() {
-        // Divides by timeScale so the first note lands half a beat later in real time whatever the
-        // current slow motion is.
-        Invoke("TempoCreate", Tempo / 2 / Time.timeScale);
+        // Multiplies by timeScale so the first note lands half a beat later in real time, whatever
+        // the current slow motion is.
+        Invoke("TempoCreate", Tempo / 2 * Time.timeScale);
         UIRoot.SetActive(true);
     }
 
@@ -92,7 +92,7 @@ public class FallingSystem : MonoBehaviour {
     public void OutLineShine() {
         OutLine.Shine(Speed / 2, Color.white);
         // Re-schedules itself every beat until CancelInvoke in Stop.
-        Invoke("OutLineShine", Tempo / Time.timeScale);
+        Invoke("OutLineShine", Tempo * Time.timeScale);
     }
 
     //強制取消掉落遊戲
@@ -162,8 +162,7 @@ public class FallingSystem : MonoBehaviour {
                 d += Speed * 1.2f;
             }
 
-            // Multiplies by timeScale, unlike Play which divides, so the delay here follows the
-            // slowed clock differently.
+            // Multiplies by timeScale, as Play does, so the delay is d in real time.
             Invoke("TempoCreate", d * Time.timeScale);
         }
         else
@@ -426,7 +425,7 @@ public class FallingSystem : MonoBehaviour {
         if (data.isMayLink && Random.Range(0.0f, 1) < 0.25f)
         {
             FallingSymbolEvent data2 = FallingSymbolEvent.GetEventByLink();
-            return CreateLink(data, data2, Random.Range(1, MaxLinkLength), null, 0);
+            return CreateLink(data, data2, Random.Range(1, MaxLinkLength + 1), null, 0);
         }
         else
         {

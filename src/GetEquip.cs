@@ -45,8 +45,9 @@ public class GetEquip : TouchableObject
     {
 
         Sound.Play("FindBonus");
-        // The Projection force applied in SetEquip is dropped here, because the coroutine starts
-        // within the same call.
+        // The Projection force applied in SetEquip runs out in a second (its resistance equals its
+        // speed), so the toss plays before the Projection is dropped.
+        yield return new WaitForSeconds(1);
         Destroy(GetComponent<Projection>());
         while (true)
         {

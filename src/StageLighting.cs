@@ -13,7 +13,8 @@ public class StageLighting
 		// When stage lighting is disabled, the color is not even remembered.
 		if (!GameSetting.stageLight)
 			return;
-		RenderSettings.ambientSkyColor = CurrentLight = c;
+		CurrentLight = c;
+		RenderSettings.ambientSkyColor = DarkKeys.Count > 0 ? c * 0.5f : c;
 	}
 
 	static List<string> DarkKeys = new List<string>();

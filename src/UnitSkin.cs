@@ -131,6 +131,7 @@ public class UnitSkin : MonoBehaviour
         if (animator == null || !gameObject.activeInHierarchy)
             return;
         animator.SetBool(BoolName, true);
+        AniBackList.RemoveAll(item => item.name == BoolName);
         if(time != 0)
             AniBackList.Add(new AnimationBack(BoolName, time,speed));
     }
