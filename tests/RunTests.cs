@@ -48,6 +48,7 @@ public class RunTests : GameTest
 
         WaitUntil(() => team.isAllDead, 15);
         Assert.All(team.EnemyUnits, u => Assert.True(u.HP <= 0));
+        Assert.All(team.EnemyUnits, u => Assert.Equal("Dead", u.GetComponent<UnitSkin>().BaseFace));   // the face they died with
         Assert.Equal(0, Enemys.Count);
         Assert.Contains(Allys.Teams, t => t.HP < t.maxHP);
         WaitUntil(() => MainData.Money > 0, 5);     // the coins they dropped, picked up
@@ -110,6 +111,7 @@ public class RunTests : GameTest
         Run.GameStart(Stage("Den"), true);   // a run that has reached the boss
         WaitUntil(() => Game.isGameOver, 30);
         Assert.True(Allys.Units.All(u => u.isDead));
+        Assert.False(Run.IsInvoking("ForwardEvent"));   // the march and fight loop has stopped
         Assert.True(Run.LoseDisplayer.gameObject.activeSelf);
         Assert.Equal("Your squad has fallen.", TextAt("Game/GameUI/Lose/Text"));
 
@@ -266,6 +268,19 @@ public class RunTests : GameTest
         Player.Wait(0.6f);
         Assert.Empty(BuffSystem.Buffs);
         Assert.Equal(1, AllyUnit.Hero.DamageScale, 3);
+    }
+
+    [Fact]
+    public void AMoveOrderEndsOnItsTarget()
+    {
+        LoadMainScene();
+        Player.Wait(0.1f);
+        MainScene.Squad.LoadTeam();
+        AllyUnit hero = AllyUnit.Hero;
+        Vector3 target = hero.transform.position + new Vector3(3, 0, 0);
+        hero.Move(target, 1, 0.7f);        // a hop of 0.63 s: 18.9 frames
+        Player.Wait(1);
+        Assert.Equal(target.x, hero.transform.position.x, 3);
     }
 
     [Fact]
