@@ -174,12 +174,11 @@ public class SkillTests : GameTest
         ManaSystem.Mana = 1;
         Player.Call(WeaponButton, "Btn_Use", null);
         Vector2 at = new Vector2(800, 800);
-        int frame = 0;
-        for (; frame < 30; frame++) StandIn.Frame(Player.FrameTime);
+        Player.Wait(1);
         TouchFrame(0, TouchPhase.Began, at);
         Assert.Equal("Perfect", HitMsg);
         TouchFrame(0, TouchPhase.Canceled, at);
-        for (frame += 2; frame < 47; frame++) StandIn.Frame(Player.FrameTime);
+        Player.Wait(0.5f);
         TouchFrame(1, TouchPhase.Began, at);
         Assert.Equal("Great", HitMsg);
     }
