@@ -1,4 +1,3 @@
-using UnityEngine.MireBex;
 using UnityEngine;
 
 public class UI_Rotation : MonoBehaviour

@@ -1,4 +1,3 @@
-using UnityEngine.MireBex;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using UnityEngine.MireBex;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using UnityEngine.MireBex;
 
 /// <summary>
 /// Class picker for one team position, showing unlocked classes in a grid with their stats.
