@@ -21,15 +21,15 @@ public class AIIdle : MonoBehaviour {
 		if(!enabled){ return; }
 		// The delay varies from 8% to 120% of ReactionTime.
 		float timeRandom = ReactionTime * Random.Range(0.08f, 1.2f);
-		AIStronghold stro = GetComponent<AIStronghold>();
+		AIStronghold stronghold = GetComponent<AIStronghold>();
 		if(Random.Range(0f,1f) <= ChanceIdle){ Invoke("Reaction", timeRandom); return; }
 		foreach(AIMove target in GetComponents<AIMove>()){
 			UnitSkin action = GetComponent<UnitSkin>();
 			if(action != null && MoveFace.Length > 0){
 				action.SetFace(MoveFace[Random.Range(0, MoveFace.Length)], timeRandom);
 			}
-			if(stro != null){
-				target.Move(stro.RandomPosition, timeRandom);
+			if(stronghold != null){
+				target.Move(stronghold.RandomPosition, timeRandom);
 			}else{
 				// Wanders up to one unit in either direction along the x axis.
 				target.Move(transform.position+Vector3.left*Random.Range(-1f,1f), timeRandom);

@@ -98,13 +98,13 @@ public class AllyUnit : TargetableObject {
 
 		// Both the projection move and the walk animation end at 90% of the given time.
 		projection.Move(movePos,MoveJump,MoveTime * 0.9f,true);
-		AIStronghold astr = GetComponent<AIStronghold>();
+		AIStronghold stronghold = GetComponent<AIStronghold>();
 
         
 		GetComponent<Animator>().SetBool("Walk",true);
 				
-		if(astr){
-			astr.Stronghold = movePos;
+		if(stronghold){
+			stronghold.Stronghold = movePos;
 		}
 		CancelInvoke("MoveEnd");
 		Invoke("MoveEnd",MoveTime *0.9f);
