@@ -150,8 +150,8 @@ public class AIFight : MonoBehaviour {
 	}
 
 	void Move(Vector3 pos, float time){
-		foreach(AIMove target in GetComponents<AIMove>()){
-			target.Move(pos, time);
+		foreach(AIMove mover in GetComponents<AIMove>()){
+			mover.Move(pos, time);
 		}
 	}
 

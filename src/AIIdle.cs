@@ -23,16 +23,16 @@ public class AIIdle : MonoBehaviour {
 		float timeRandom = ReactionTime * Random.Range(0.08f, 1.2f);
 		AIStronghold stronghold = GetComponent<AIStronghold>();
 		if(Random.Range(0f,1f) <= ChanceIdle){ Invoke("Reaction", timeRandom); return; }
-		foreach(AIMove target in GetComponents<AIMove>()){
+		foreach(AIMove mover in GetComponents<AIMove>()){
 			UnitSkin action = GetComponent<UnitSkin>();
 			if(action != null && MoveFace.Length > 0){
 				action.SetFace(MoveFace[Random.Range(0, MoveFace.Length)], timeRandom);
 			}
 			if(stronghold != null){
-				target.Move(stronghold.RandomPosition, timeRandom);
+				mover.Move(stronghold.RandomPosition, timeRandom);
 			}else{
 				// Wanders up to one unit in either direction along the x axis.
-				target.Move(transform.position+Vector3.left*Random.Range(-1f,1f), timeRandom);
+				mover.Move(transform.position+Vector3.left*Random.Range(-1f,1f), timeRandom);
 			}
 		}
 		Invoke("Reaction", timeRandom);
