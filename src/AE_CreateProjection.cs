@@ -65,11 +65,11 @@ public class AE_CreateProjection : AttackEvent {
 	bool CreateProjection(float DamageScale)
 	{
 		// The projectile aims only within Range, but it may hit anything within twice that range.
-		List<TargetableObject> sRange = Game.GetNearEnemys (Range);
-		List<TargetableObject> range = Game.GetNearEnemys (Range*2);
-		List<Transform> ori = new List<Transform> ();
-		foreach (var i in range) {
-			ori.Add (i.transform);
+		List<TargetableObject> aimEnemies = Game.GetNearEnemys (Range);
+		List<TargetableObject> hitEnemies = Game.GetNearEnemys (Range*2);
+		List<Transform> hitTargets = new List<Transform> ();
+		foreach (var i in hitEnemies) {
+			hitTargets.Add (i.transform);
 		}
 
 		Vector3 TargetPos;
@@ -77,8 +77,8 @@ public class AE_CreateProjection : AttackEvent {
 
 		Vector3 startPos = Vector3.zero;
 
-		if (sRange.Count > 0) {
-			target = sRange [Random.Range (0, sRange.Count)];
+		if (aimEnemies.Count > 0) {
+			target = aimEnemies [Random.Range (0, aimEnemies.Count)];
 			TargetPos = target.transform.position;
 		} else {
 			target = AllyUnit.Hero;
@@ -112,9 +112,9 @@ public class AE_CreateProjection : AttackEvent {
 		TargetPos.y = 2;
 		startPos += (Vector3)StartOffset;
 
-		GameObject pg = (GameObject)Instantiate (ProjectionObj.gameObject, startPos, ProjectionObj.transform.rotation);
-		Projection p = pg.GetComponent<Projection> ();
-		p.SetTargets (ori);
+		GameObject obj = (GameObject)Instantiate (ProjectionObj.gameObject, startPos, ProjectionObj.transform.rotation);
+		Projection p = obj.GetComponent<Projection> ();
+		p.SetTargets (hitTargets);
 		p.SetDamage (AllyUnit.Hero.DamegeXDamageScale * DmgMultiple*DamageScale);
 		p.Move (TargetPos, Random.Range (JumpMin, JumpMax), MoveTime);
 		// For example, MoveTime 1 and scale 1.5 give a lifetime of 1.5 s.
