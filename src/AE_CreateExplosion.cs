@@ -100,7 +100,7 @@ public class AE_CreateExplosion : AttackEvent
             AllyUnit.Hero.transform.position = start_pos;
         }
 
-        GameObject explosion_obj = (GameObject)Instantiate(ExplosionObj.gameObject, start_pos, ExplosionObj.transform.rotation);
+        GameObject explosion_obj = Instantiate(ExplosionObj.gameObject, start_pos, ExplosionObj.transform.rotation);
         Explosion explosion = explosion_obj.GetComponent<Explosion>();
 
         explosion.SetTargets(Targets_Trs);

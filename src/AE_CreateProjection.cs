@@ -112,7 +112,7 @@ public class AE_CreateProjection : AttackEvent {
 		TargetPos.y = 2;
 		startPos += (Vector3)StartOffset;
 
-		GameObject obj = (GameObject)Instantiate (ProjectionObj.gameObject, startPos, ProjectionObj.transform.rotation);
+		GameObject obj = Instantiate (ProjectionObj.gameObject, startPos, ProjectionObj.transform.rotation);
 		Projection p = obj.GetComponent<Projection> ();
 		p.SetTargets (hitTargets);
 		p.SetDamage (AllyUnit.Hero.DamegeXDamageScale * DmgMultiple*DamageScale);

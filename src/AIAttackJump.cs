@@ -39,7 +39,7 @@ public class AIAttackJump : AIAttack {
 			ExplosionPosition.z = -10;
 			ExplosionPosition += Vector3.up * HeightOffset;
 			if(ExplosionObj == null){ ExplosionObj = Explosion.GetDefault(); }
-			GameObject e = (GameObject)Instantiate(ExplosionObj, ExplosionPosition, ExplosionObj.transform.rotation);
+			GameObject e = Instantiate(ExplosionObj, ExplosionPosition, ExplosionObj.transform.rotation);
 			e.hideFlags = HideFlags.HideInHierarchy;
 			Explosion ExpSkill = e.GetComponent<Explosion>();
 			if(ExpSkill != null){

@@ -50,7 +50,7 @@ public class AIAttackProjectionJump : AIAttack
 
         for(int ProjectionCount = 0; ProjectionCount < CreateCount; ProjectionCount++)
         {
-            var obj = (GameObject)Instantiate(ProjectionObj, start_pos, Quaternion.identity);
+            var obj = Instantiate(ProjectionObj, start_pos, Quaternion.identity);
             obj.hideFlags = HideFlags.HideInHierarchy;
 
             Projection projectile = obj.GetComponent<Projection>();

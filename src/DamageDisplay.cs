@@ -37,7 +37,7 @@ public class DamageDisplay : MonoBehaviour
 
 	public static Text Display(string msg , Vector3 target , Color color , bool isEnglishFront)
 	{
-		GameObject go =(GameObject) Instantiate(Mono.gameObject); 
+		GameObject go = Instantiate(Mono.gameObject); 
 		go.SetActive(true);
 		go.transform.SetParent (Mono.transform.parent);
 		return go.GetComponent<DamageDisplay>().Play(msg , target , color , isEnglishFront);

@@ -28,7 +28,7 @@ public class EnemyGrass : Trap {
 	}
 
 	public void Kill(){
-		GameObject g = (GameObject)Instantiate(DieEffect, transform.position, DieEffect.transform.rotation);
+		GameObject g = Instantiate(DieEffect, transform.position, DieEffect.transform.rotation);
 		g.SetActive(true);
 		Destroy(gameObject);
 	}

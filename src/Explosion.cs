@@ -87,7 +87,7 @@ public class Explosion : MonoBehaviour {
 	public void Create(Vector3 pos , List<Transform> targets , Damage dmg )
 	{
 		pos.z = ExplosionLayer;
-		GameObject go = (GameObject)Instantiate (gameObject, pos, transform.rotation); 
+		GameObject go = Instantiate (gameObject, pos, transform.rotation); 
 		Explosion e = go.GetComponent<Explosion> ();
 		e.SetTargets (targets);
 		e.SetDamage (dmg);
