@@ -286,9 +286,7 @@ public class AllyTeam : MonoBehaviour {
 		CancelInvoke("DisplayDamage");
 		if(YeildDamage > 0){
 
-			Color color = Color.red;
-
-			TargetableObject.DisplayDamage(YeildDamage,Focus,color);
+			TargetableObject.DisplayDamage(YeildDamage,Focus,Color.red);
 			YeildDamage = 0;
 		}
 		// Reschedules itself every 0.4 s until the team is wiped.

@@ -73,8 +73,7 @@ public class BuffSystem : MonoBehaviour
         obj.transform.localScale = Vector3.one;
         
         RectTransform rt = obj.GetComponent<RectTransform>();
-        Vector2 p = new Vector2(-10, -10);
-        rt.anchoredPosition = p;
+        rt.anchoredPosition = new Vector2(-10, -10);
 
         var newBuff = obj.GetComponent<UI_Buff>();
         newBuff.SetBuff(data);

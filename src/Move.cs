@@ -43,8 +43,7 @@ public class Move : MonoBehaviour
         // gives the full Height.
         float y = Mathf.Sin(Mathf.PI*port)*JumpHeight;
         float x = JumpX*port;
-        var pos = StartPos + new Vector3(x, y, 0);
-        transform.position = pos;
+        transform.position = StartPos + new Vector3(x, y, 0);
         // Clearing JumpTime stops Update from moving the object again.
         if (port >= 1)
         {
