@@ -36,7 +36,7 @@ public class StoryScript : MonoBehaviour
 
 		private bool SW = false;
 		private bool RunSW = false;
-		private bool WToB = false;
+		private bool isFadeIn = false;
 
 		private bool isTypewriterMod = false;
 		private bool isTriangle = false;
@@ -192,11 +192,11 @@ public class StoryScript : MonoBehaviour
 						if (Event [1] == "RollInt") {
 								Narration.gameObject.SetActive (true);
 								NowEventType = "narration";
-								WToB = true;
+								isFadeIn = true;
 						} else {
 								Narration.gameObject.SetActive (true);
 								NowEventType = "narration";
-								WToB = false;
+								isFadeIn = false;
 						}
 						// With NowEventType now "narration", this Next returns at once; it only
 						// resets the triangle.
@@ -749,7 +749,7 @@ public class StoryScript : MonoBehaviour
 		
 
 
-						if (WToB) {
+						if (isFadeIn) {
 
 								// Alpha moves 0.8 per second, so a full fade takes about 1.25 s.
 								Narration.color = new Color (Narration.color.r, Narration.color.g, Narration.color.b, Narration.color.a + (0.8f * Time.deltaTime));
