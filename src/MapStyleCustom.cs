@@ -56,8 +56,8 @@ public class MapStyleCustom
             while (x < mainLayer.size.x)
             {
                 // With DontCreateOnStartPos the first slot at x = 0 is always skipped.
-                bool inStola = (x == 0 && layer.DontCreateOnStartPos);
-                if (Random.Range(0f,1f) > layer.Rate || inStola)
+                bool skipStartPos = (x == 0 && layer.DontCreateOnStartPos);
+                if (Random.Range(0f,1f) > layer.Rate || skipStartPos)
                 {
                     x += Random.Range(layer.SpaceMin,layer.SpaceMax);
                     continue;

@@ -94,8 +94,8 @@ public class StreetAPI : MonoBehaviour {
 		//auto setup MainFloor width record
 		ConfirmMainFloor_Width();
 		RandomCloud();
-		RandomPassers Getscr = Passers.GetComponent<RandomPassers>();
-		if(Getscr != null){Getscr.Init();}
+		RandomPassers randomPassers = Passers.GetComponent<RandomPassers>();
+		if(randomPassers != null){randomPassers.Init();}
 		Street_Set();
 		StreetCam.SetFinal(StageWidth);
 	}
