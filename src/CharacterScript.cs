@@ -370,10 +370,10 @@ public class CharacterScript : MonoBehaviour
         // MoveSpeed goes from 0 to 1 over _Time seconds and is reset after each hop, so the next
         // hop starts from 0.
         MoveSpeed += Time.deltaTime/_Time; //0到1
-        float Bmp_x = MovePos.x*MoveSpeed;
+        float x = MovePos.x*MoveSpeed;
         // Each hop is a sine arc of height JumpH, e.g. 30 units at the halfway point.
         float y = Mathf.Sin(Mathf.PI*MoveSpeed)*JumpH;
-        Self_RT.anchoredPosition = InitPos + new Vector2(Bmp_x, y);
+        Self_RT.anchoredPosition = InitPos + new Vector2(x, y);
         if (MoveSpeed >= 1)
         {
             Run = false;

@@ -41,8 +41,8 @@ public class HeroHouse : MonoBehaviour {
 	/// </summary>
 	void DisplayChick () {
 		newObj = new GameObject();
-		var testimage = newObj.AddComponent<UnityEngine.UI.Image>();
-		testimage.enabled = false;
+		var image = newObj.AddComponent<UnityEngine.UI.Image>();
+		image.enabled = false;
 		newObj.transform.SetParent(transform);
 		var rect = newObj.GetComponent<RectTransform>();
 		rect.anchorMin = new Vector2(0.30f,0.30f);
@@ -52,8 +52,8 @@ public class HeroHouse : MonoBehaviour {
 		
 		//接上角色
 		dis = newObj.AddComponent<UI_DiplayUnit>();
-		var stuff = dis.Attach(MainData.Hero);
-		stuff.transform.localScale = new Vector3(2.2f,2.2f,2.2f);
+		var unit = dis.Attach(MainData.Hero);
+		unit.transform.localScale = new Vector3(2.2f,2.2f,2.2f);
 	}
 	
 	/// <summary>

@@ -61,9 +61,9 @@ public class PassersAPI : MonoBehaviour
 				}
 
 		
-				int MathInt = UnityEngine.Random.Range (0, 2);
+				int Roll = UnityEngine.Random.Range (0, 2);
 		
-				if (MathInt == 0) {
+				if (Roll == 0) {
 						return;
 				}
 		
@@ -93,8 +93,8 @@ public class PassersAPI : MonoBehaviour
 		
 				// Range is exclusive at the top, so each hat and going bare each have a chance of
 				// 1/(HatCount+1); with 3 hats that is 25% each.
-				int MathInt1 = UnityEngine.Random.Range (0, HatList.Count + 1);
-				if (MathInt1 < HatList.Count) {
+				int HatNum = UnityEngine.Random.Range (0, HatList.Count + 1);
+				if (HatNum < HatList.Count) {
 			
 						GameObject HatObj = new GameObject ("Hat");
 						HatObj.transform.parent = Obj.transform;
@@ -102,7 +102,7 @@ public class PassersAPI : MonoBehaviour
 						HatObj.transform.localScale = Vector3.one;
 			
 						SpriteRenderer HatSpriteRenderer = HatObj.AddComponent<SpriteRenderer> ();
-						HatSpriteRenderer.sprite = HatList [MathInt1];
+						HatSpriteRenderer.sprite = HatList [HatNum];
 				}
 		
 		

@@ -162,15 +162,15 @@ public class StartMenuScript : MonoBehaviour{
     void ForwardUpdate() {
         // Finished orders are removed after the loop, since removing from forwardCmd inside
         // foreach would throw.
-        List<UnitForward> sm = new List<UnitForward>();
+        List<UnitForward> finished = new List<UnitForward>();
 
         foreach (var uf in forwardCmd) {
             if (uf.isTimesUp) {
-                sm.Add(uf);
+                finished.Add(uf);
             }
         }
 
-        foreach (var uf in sm) {
+        foreach (var uf in finished) {
             forwardCmd.Remove(uf);
         }
 

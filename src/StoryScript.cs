@@ -516,7 +516,7 @@ public class StoryScript : MonoBehaviour
 				// coroutine stop at its next letter.
 				NowLookDialog.GetComponent<Text> ().text = NowData.Content;
 
-				int LookWho = 0;
+				int AnsNum = 0;
 				foreach (string s in NowData.Answer) {
 						GameObject NewQABtn = Instantiate (QABtn) as GameObject;
 						NewQABtn.SetActive (true);
@@ -529,11 +529,11 @@ public class StoryScript : MonoBehaviour
 						rectTransform.offsetMax = Vector2.zero;
 						// Buttons stack downward 80 units apart from y = 100: answers 0,1,2 sit at
 						// 100, 20, -60.
-						rectTransform.anchoredPosition = new Vector3 (0, 100 - (80 * LookWho));
+						rectTransform.anchoredPosition = new Vector3 (0, 100 - (80 * AnsNum));
 
 						NewQABtn.transform.FindChild ("Text").GetComponent<Text> ().text = s;
 			
-						LookWho++;
+						AnsNum++;
 
 						AnsBtnList.Add (NewQABtn);
 

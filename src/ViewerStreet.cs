@@ -16,7 +16,7 @@ public class ViewerStreet : UI_View {
 	/// builds list.
 	/// </summary>
 	void Start () {
-		foreach(var bd in builds) { dic[bd.Tag] = bd; }
+		foreach(var build in builds) { dic[build.Tag] = build; }
 	}
 	
 	void OnEnable () {
@@ -32,13 +32,13 @@ public class ViewerStreet : UI_View {
 	void Goto (string tag) {
 		Sound.Play("UiIn");
 		// The tag must be registered in Start; an unknown tag throws KeyNotFoundException.
-		var bd = dic[tag];
-		Vector3 port = bd.Build.localPosition;
+		var build = dic[tag];
+		Vector3 pos = build.Build.localPosition;
 		// Scales the building x from building-layer space to ground-layer space, e.g. x 10 with
 		// ground width 40 and build width 20 gives 20.
-		port.x = port.x * (GroundLayer.size.x / BuildLayer.size.x);
-		port.x += bd.Xoffset;
-		streetCam.GotoTarget(port);
+		pos.x = pos.x * (GroundLayer.size.x / BuildLayer.size.x);
+		pos.x += build.Xoffset;
+		streetCam.GotoTarget(pos);
 	}
 
 	//建築物名稱、座標
