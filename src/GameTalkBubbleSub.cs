@@ -53,7 +53,7 @@ public class GameTalkBubbleSub : MonoBehaviour
         float preferredWidth = MyText.preferredWidth;
         // Line count from text width, e.g. preferredWidth 900 with maxWidth 400 gives floor(2.25)
         // + 1 = 3 lines, so height 135.
-        int textHeight = (int)Mathf.Floor(preferredWidth / maxWidth) + 1;
+        int lineCount = (int)Mathf.Floor(preferredWidth / maxWidth) + 1;
 
         Debug.Log(preferredWidth);
         if (MyText.preferredWidth < maxWidth)
@@ -64,7 +64,7 @@ public class GameTalkBubbleSub : MonoBehaviour
         }
         else
         {
-            rect.sizeDelta = new Vector2(maxWidth + safeWidth, Height * textHeight);
+            rect.sizeDelta = new Vector2(maxWidth + safeWidth, Height * lineCount);
         }
 
 

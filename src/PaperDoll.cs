@@ -16,14 +16,14 @@ public class PaperDoll
 	{
 		if (Base == null)
 			return;
-		foreach (var base2 in Base.Face)
+		foreach (var face in Base.Face)
 		{
-			Texture2D blender = base2.Face;
+			Texture2D blender = face.Face;
 			foreach (var fit in Fittings)
 			{
 				blender = Blender2D.Blender(blender, fit.texture);
 			}
-			Blenders[base2.Name] = blender;
+			Blenders[face.Name] = blender;
 		}
 	}
 	public void AddFitting(string fitting)
