@@ -518,7 +518,7 @@ public class StoryScript : MonoBehaviour
 
 				int AnsNum = 0;
 				foreach (string s in NowData.Answer) {
-						GameObject NewQABtn = Instantiate (QABtn) as GameObject;
+						GameObject NewQABtn = Instantiate (QABtn);
 						NewQABtn.SetActive (true);
 			
 						NewQABtn.transform.SetParent (BornQABtn.transform);
@@ -643,7 +643,7 @@ public class StoryScript : MonoBehaviour
 
 		private void BornCharacter (string InAct, string InName, string InPos, string InLook)
 		{
-				GameObject Obj = Instantiate (GetBornAcrByName (InAct)) as GameObject;
+				GameObject Obj = Instantiate (GetBornAcrByName (InAct));
 				Obj.transform.SetParent (BornPositionFA.transform);
 				Obj.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 

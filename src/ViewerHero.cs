@@ -248,7 +248,7 @@ public class ViewerHero : UI_View
     {
         if (!equip.Unlock)
             return;
-        GameObject clip = Instantiate(ItemFieldAsset) as GameObject;
+        GameObject clip = Instantiate(ItemFieldAsset);
         UI_HeroEquidField field = clip.GetComponent<UI_HeroEquidField>();
         RectTransform rect = clip.GetComponent<RectTransform>();
         // localScale is reset after parenting, because SetParent keeps world scale and could leave

@@ -116,7 +116,7 @@ public class ViewerShop : UI_View
         // Only locked items are listed, so an item disappears from the shop once it is bought.
         if (equip.Unlock)
             return;
-        GameObject clip = Instantiate(ItemFieldAsset) as GameObject;
+        GameObject clip = Instantiate(ItemFieldAsset);
         UI_HeroEquidField field = clip.GetComponent<UI_HeroEquidField>();
         RectTransform rect = clip.GetComponent<RectTransform>();
         rect.SetParent(ItemListArea.transform);
