@@ -128,8 +128,7 @@ public class StoryScript : MonoBehaviour
 						End ();
 				} else {
 						RunSW = true;
-						StoryData NextData = RunData [0];
-						NowData = NextData;
+						NowData = RunData [0];
 						RunData.RemoveAt (0);
 
 						Run ();
