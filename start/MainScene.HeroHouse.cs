@@ -1,4 +1,4 @@
-// The scene code of the hero house (jobs J5-J9, J24, J25): the house screen under UI with its
+// The scene code of the hero house: the house screen under UI with its
 // views (team, class picker, hero equipment, shop, talent, leave game) opened through UI_View,
 // the music button, the shop's product table (ItemUnlock) and the house's own street.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The scene code of loot and stage props (J14, J15): the runes' other buffs and the rare rune, the
+// The scene code of loot and stage props: the runes' other buffs and the rare rune, the
 // dropped equipment, and the Yard group: the Yard, a stage that waits for the Next button, with
 // chests, an equipment chest, a mana crystal, a coal car, a wheel, a door and guards that can be
 // tapped as targets; then the Pass, a stage the squad marches through past a geyser, a stalactite

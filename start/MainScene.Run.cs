@@ -1,4 +1,4 @@
-// The scene code of the stage run (J12, J13, J18, J20, J21): the Game's systems and their UI, the
+// The scene code of the stage run: the Game's systems and their UI, the
 // pause canvas, the loot and effect prefabs a fight drops, the enemy units and teams, and the stage
 // groups the street's start button (Game.GameStart) runs.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The scene code of the skills and the boss (J16, J17, J19): the Jump skill and the hero's weapon
+// The scene code of the skills and the boss: the Jump skill and the hero's weapon
 // skill (a falling-symbol group whose end fires a full-screen attack), the falling system's
 // templates, the jump's drag area, the boss's chest and the boss win menu's buttons (the equipment
 // the chest drops is the EquipObject resource of MainScene.Loot.cs).

@@ -1,4 +1,4 @@
-// The scene code of the story screen (J11), the developers' corner and the Milestone screen (J10):
+// The scene code of the story screen, the developers' corner and the Milestone screen:
 // what BuildStory and BuildDevelopers in MainScene.cs leave out, made in code with the inspector
 // fields set. Stories are Resources/XMLData files; their text ids are 1000-1001 and 2000-2999.
 using UnityEngine;

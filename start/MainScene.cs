@@ -1,5 +1,5 @@
-// The scene code of MainScene: the objects the main scene holds for the jobs J1-J4, J22, J23 and
-// J26, made in code with their inspector fields set. Other parts (MainScene.<Part>.cs) add builders
+// The scene code of MainScene: the objects the main scene holds, made in code with their
+// inspector fields set. Other parts (MainScene.<Part>.cs) add builders
 // called from Build and wire to the shared references kept in the static fields below.
 using System.Collections.Generic;
 using UnityEngine;
