@@ -26,14 +26,12 @@ namespace Meltenix.Event {
 
 		public static WWWEvent Add(WWW url , object user , string function , params object[] arg){
 			
-			WWWEvent E = new WWWEvent(url, user, function, arg);
-			return E;
+			return new WWWEvent(url, user, function, arg);
 		}
 
 		public static WWWEvent Add(string url 	  , object user , string function , params object[] arg){
 
-			WWWEvent E = new WWWEvent(new WWW(url), user, function, arg);
-			return E;
+			return new WWWEvent(new WWW(url), user, function, arg);
 		}
 
 		
