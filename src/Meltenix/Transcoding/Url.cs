@@ -311,7 +311,7 @@ namespace Meltenix.Transcoding
         /// </summary>
         public static implicit operator Url(string d)
         {
-            return new Url((string)d);
+            return new Url(d);
         }
 
         public static implicit operator Url(int d)
