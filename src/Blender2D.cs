@@ -8,18 +8,18 @@ public class Blender2D : MonoBehaviour
     /// <summary>
     /// The copy has no mipmaps. Reading pixels needs the source texture to be readable.
     /// </summary>
-    public static Texture2D Clone(Texture2D co)
+    public static Texture2D Clone(Texture2D source)
     {
-        Texture2D c = new Texture2D(co.width, co.height, co.format, false);
-        c.wrapMode = co.wrapMode;
-        c.filterMode = co.filterMode;
+        Texture2D copy = new Texture2D(source.width, source.height, source.format, false);
+        copy.wrapMode = source.wrapMode;
+        copy.filterMode = source.filterMode;
 
-        Color32[] data = co.GetPixels32();
-        c.SetPixels32(data);
+        Color32[] data = source.GetPixels32();
+        copy.SetPixels32(data);
 
-        c.Apply();
+        copy.Apply();
 
-        return c;
+        return copy;
     }
 
     /// <summary>

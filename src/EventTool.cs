@@ -17,10 +17,10 @@ public class EventTool{
         // An empty queue returns the pair {"null","null"} and never null, so callers can check the
         // event name against it.
         if(DoEvent.Count == 0){return new string[]{"null","null"};}
-        string[] va = DoEvent[0];
+        string[] nextEvent = DoEvent[0];
         // Events are taken first in, first out.
         DoEvent.RemoveAt(0);
-        return va;
+        return nextEvent;
     }
     /// <summary>
     /// 取得事件數長度

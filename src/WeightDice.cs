@@ -67,15 +67,15 @@ public class WeightDice<T>
     public T Cast()
     {
         var cast = UnityEngine.Random.Range(0, total);
-        float ofnot = 0;
+        float lowerBound = 0;
         foreach (var item in faces)
         {
-            var net = ofnot + item.weight;
-            if (cast >= ofnot && cast < net)
+            var upperBound = lowerBound + item.weight;
+            if (cast >= lowerBound && cast < upperBound)
             {
                 return item.obj;
             }
-            ofnot = net;
+            lowerBound = upperBound;
         }
         return default(T);
     }
