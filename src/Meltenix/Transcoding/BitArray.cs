@@ -33,22 +33,22 @@ namespace Meltenix.Transcoding{
 		public BitArray (string data)
 		{
 
-			string[] c1 = data.Split (new char[]{','});
+			string[] entries = data.Split (new char[]{','});
 		
 
-			foreach (string s in c1) {
+			foreach (string s in entries) {
 			
 				if( s.Contains("~")){
-					string[] c2 = s.Split (new char[]{'~'});
-					int i1 ;
-					int i2 ;
+					string[] bounds = s.Split (new char[]{'~'});
+					int first ;
+					int last ;
 
-					if( c2.Length == 2){
+					if( bounds.Length == 2){
 
 						
-						if( int.TryParse(c2[0],out i1) && int.TryParse(c2[1],out i2 ) ){
+						if( int.TryParse(bounds[0],out first) && int.TryParse(bounds[1],out last ) ){
 
-							for ( int i = i1; i <= i2; i ++){
+							for ( int i = first; i <= last; i ++){
 
 								this[i] = true;
 

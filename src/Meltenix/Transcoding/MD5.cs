@@ -18,13 +18,13 @@ namespace Meltenix.Transcoding
 
             using (System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create())
             {
-                byte[] s = md5.ComputeHash(Encoding.UTF8.GetBytes(code));
+                byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(code));
 
 
                 StringBuilder sb = new StringBuilder();
-                for (int i = 0; i < s.Length; i++)
+                for (int i = 0; i < hash.Length; i++)
                 {
-                    sb.Append(s[i].ToString("x2"));
+                    sb.Append(hash[i].ToString("x2"));
                 }
                 return sb.ToString();
             }

@@ -208,10 +208,10 @@ namespace Meltenix.Transcoding
         /// </summary>
         public static string RandomCode(string CodeList, int length, int seed)
         {
-            int i =  UnityEngine.Random.seed;
+            int previousSeed =  UnityEngine.Random.seed;
             UnityEngine.Random.seed = seed;
             string reCode = RandomCode(CodeList, length);
-            UnityEngine.Random.seed = i;
+            UnityEngine.Random.seed = previousSeed;
             return reCode;
         }
 
@@ -242,11 +242,11 @@ namespace Meltenix.Transcoding
         /// </summary>
         public static string RandomSort(string data, int seed)
         {
-            int i = UnityEngine.Random.seed;
+            int previousSeed = UnityEngine.Random.seed;
 
             UnityEngine.Random.seed = seed;
             data = RandomSort(data);
-            UnityEngine.Random.seed = i;
+            UnityEngine.Random.seed = previousSeed;
             return data;
         }
 

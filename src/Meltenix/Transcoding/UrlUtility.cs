@@ -20,7 +20,7 @@ namespace Meltenix.Transcoding
         public static Url ReadClass(object In, bool isReadClass)
         {
             Type InType = In.GetType();
-            Url A = new Url(InType.Name);  //以类型名为name
+            Url url = new Url(InType.Name);  //以类型名为name
             FieldInfo[] menberList = InType.GetFields();
             foreach (FieldInfo eachMenber in menberList)
             {
@@ -31,45 +31,45 @@ namespace Meltenix.Transcoding
                 }
                 if (eachMenber.FieldType == typeof(float))
                 {
-                    A[eachMenber.Name] = (float)ob;
+                    url[eachMenber.Name] = (float)ob;
                 }
                 else if (eachMenber.FieldType == typeof(int))
                 {
-                    A[eachMenber.Name] = (int)ob;
+                    url[eachMenber.Name] = (int)ob;
                 }
                 else if (eachMenber.FieldType == typeof(bool))
                 {
-                    A[eachMenber.Name] = (bool)ob;
+                    url[eachMenber.Name] = (bool)ob;
                 }
                 else if (eachMenber.FieldType == typeof(string))
                 {
-                    A[eachMenber.Name] = (string)ob;
+                    url[eachMenber.Name] = (string)ob;
                 }
                 else if (eachMenber.FieldType == typeof(float[]))
                 {
-                    A[eachMenber.Name] = (float[])ob;
+                    url[eachMenber.Name] = (float[])ob;
                 }
                 else if (eachMenber.FieldType == typeof(int[]))
                 {
-                    A[eachMenber.Name] = (int[])ob;
+                    url[eachMenber.Name] = (int[])ob;
                 }
                 else if (eachMenber.FieldType == typeof(bool[]))
                 {
-                    A[eachMenber.Name] = (bool[])ob;
+                    url[eachMenber.Name] = (bool[])ob;
                 }
                 else if (eachMenber.FieldType == typeof(string[]))
                 {
-                    A[eachMenber.Name] = (string[])ob;
+                    url[eachMenber.Name] = (string[])ob;
                 }
                 else if (eachMenber.FieldType == typeof(Url))    //无测试
                 {
-                    A[eachMenber.Name] = (Url)ob;
+                    url[eachMenber.Name] = (Url)ob;
                 }
                 else       //无测试
                 {
                     if (isReadClass)
                     {
-                        A[eachMenber.Name] = ReadClass(eachMenber.GetValue(In), isReadClass);
+                        url[eachMenber.Name] = ReadClass(eachMenber.GetValue(In), isReadClass);
                     }
                     else
                     {
@@ -77,7 +77,7 @@ namespace Meltenix.Transcoding
                     }
                 }
             }
-            return A;
+            return url;
         }
 
         /// <summary>
