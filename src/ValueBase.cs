@@ -149,9 +149,9 @@ public class ValueBase
     public static implicit operator  ValueBase(int[] d)
     {
         string s = string.Empty;
-        foreach (int str in d)
+        foreach (int item in d)
         {
-            s += str + ",";
+            s += item + ",";
         }
 
         s = ArrayString(s.TrimEnd(','));
@@ -230,9 +230,9 @@ public class ValueBase
     public static implicit operator  ValueBase(float[] d)
     {
         string s = string.Empty;
-        foreach (float str in d)
+        foreach (float item in d)
         {
-            s += str.ToString(CultureInfo.InvariantCulture) + ",";
+            s += item.ToString(CultureInfo.InvariantCulture) + ",";
         }
 
         s = ArrayString(s.TrimEnd(','));
@@ -257,9 +257,9 @@ public class ValueBase
     public static implicit operator  ValueBase(bool[] d)
     {
         string s = string.Empty;
-        foreach (bool str in d)
+        foreach (bool item in d)
         {
-            s += str + ",";
+            s += item + ",";
         }
 
         s = ArrayString(s.TrimEnd(','));
