@@ -169,12 +169,12 @@ namespace Meltenix.Transcoding
             string[] data2 = StringUtility.IndexSplit(data, '?');
             name = Unzip(data2[0]);
             data2 = StringUtility.Split(data2[1], Cut);
-            foreach (string key in data2)
+            foreach (string pair in data2)
             {
-                string key2 = Unzip(key);
-                string[] data3 = StringUtility.IndexSplit(key2, '=');
+                string unzippedPair = Unzip(pair);
+                string[] keyAndValue = StringUtility.IndexSplit(unzippedPair, '=');
                 // A duplicate key overwrites the earlier one, so the last occurrence wins.
-                Dic[data3[0]] = new Url(data3[1], this);
+                Dic[keyAndValue[0]] = new Url(keyAndValue[1], this);
 
             }
             Update();
