@@ -52,7 +52,7 @@ public class CoinSystem : MonoBehaviour
     {
         // Coins are placed on a fixed z layer.
         pos.z = CoinLayer;
-        var obj = (GameObject)Instantiate(coin.gameObject, pos, coin.transform.rotation);
+        var obj = Instantiate(coin.gameObject, pos, coin.transform.rotation);
         obj.SetActive(true);
         obj.GetComponent<Coin>().Cast();
         obj.transform.parent = transform;

@@ -51,7 +51,7 @@ public class Crystal : TouchableObject {
 		Sound.Play("SymbolPerfect",transform.position);
 		DamageDisplay.Display(RecoveryMana+"%", transform.position,Color.blue,true);
 
-		GameObject effect = (GameObject)Instantiate(Effect,transform.position,Effect.transform.rotation);
+		GameObject effect = Instantiate(Effect,transform.position,Effect.transform.rotation);
 		effect.SetActive(true);
 		
 		// Set before yielding so a second touch in the same frame is already rejected.

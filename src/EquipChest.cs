@@ -32,7 +32,7 @@ public class EquipChest : TouchableObject {
 
 	void OnOpen(){
 		Sound.Play("Chest");
-		GameObject GetEquip_g = (GameObject)Instantiate(EquipObject.gameObject, transform.position, EquipObject.transform.rotation);
+		GameObject GetEquip_g = Instantiate(EquipObject.gameObject, transform.position, EquipObject.transform.rotation);
 		GetEquip_g.GetComponent<GetEquip>().SetEquip(Equip);
 		// Moves the spawned pickup one unit toward the camera so it draws in front of the chest.
 		GetEquip_g.transform.position += Vector3.back;

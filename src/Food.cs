@@ -33,7 +33,7 @@ public class Food : TouchableObject {
 		if(!isGetable){
 			return;
 		}
-		GameObject go = (GameObject)Instantiate(Effect , transform.position , transform.rotation);
+		GameObject go = Instantiate(Effect , transform.position , transform.rotation);
 		go.SetActive (true);
 		Sound.Play ("FoodGet");
 		// Shows the heal share, so 0.2 appears as "20%".

@@ -21,7 +21,7 @@ public class FoodSystem : MonoBehaviour {
 		Food f = Main.Assets [Random.Range(0 , Main.Assets.Count)];
 		// Food sits at depth -50, apart from the -55 used by attacks.
 		pos.z = -50;
-		GameObject go = (GameObject)Instantiate (f.gameObject, pos, f.transform.rotation); 
+		GameObject go = Instantiate (f.gameObject, pos, f.transform.rotation); 
 		go.SetActive (true);
 		f = go.GetComponent<Food>();
 		Foods.Add (f);

@@ -37,7 +37,7 @@ public class GameEffect : MonoBehaviour
 
     static GameObject Create(GameObject effect, Vector3 position)
     {
-        GameObject go = (GameObject)Instantiate(effect, position, effect.transform.rotation);
+        GameObject go = Instantiate(effect, position, effect.transform.rotation);
         go.SetActive(true);
         Destroy(go, Main.LifeTime);
         return go;

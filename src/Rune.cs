@@ -83,7 +83,7 @@ public class Rune : TouchableObject
         // rune stays.
         if (ManaSystem.Cost(Cost))
         {
-            GameObject calc = (GameObject)GameObject.Instantiate(ClickEffect, transform.position, transform.rotation);
+            GameObject calc = GameObject.Instantiate(ClickEffect, transform.position, transform.rotation);
             calc.SetActive(true);
             foreach (Data_Buff buf in AddBuffs)
             {

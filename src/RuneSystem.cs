@@ -18,7 +18,7 @@ public class RuneSystem : MonoBehaviour
     {
         // Picks uniformly from the prefab list; an empty list throws.
         Rune prefap = Main.Runes[UnityEngine.Random.Range(0, Main.Runes.Count)];
-        GameObject calc = (GameObject)GameObject.Instantiate(prefap.gameObject, pos, prefap.transform.rotation);
+        GameObject calc = GameObject.Instantiate(prefap.gameObject, pos, prefap.transform.rotation);
         calc.SetActive(true);
         prefap = calc.GetComponent<Rune>();
         InScene.Add(prefap);
@@ -26,7 +26,7 @@ public class RuneSystem : MonoBehaviour
     public static void CreateRareRune(Vector3 pos)
     {
         Rune prefap = Main.RareRunes[UnityEngine.Random.Range(0, Main.RareRunes.Count)];
-        GameObject calc = (GameObject)GameObject.Instantiate(prefap.gameObject, pos, prefap.transform.rotation);
+        GameObject calc = GameObject.Instantiate(prefap.gameObject, pos, prefap.transform.rotation);
         calc.SetActive(true);
         prefap = calc.GetComponent<Rune>();
         InScene.Add(prefap);

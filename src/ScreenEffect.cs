@@ -37,7 +37,7 @@ public class ScreenEffect : MonoBehaviour
             for (int Ix = 0; Ix < x; Ix++)
             {
                 // A temporary template is cloned for each tile and destroyed afterwards.
-                GameObject TempSolid = (GameObject)Instantiate(SolidPrefabs);
+                GameObject TempSolid = Instantiate(SolidPrefabs);
                 TempSolid.layer = 31;
                 // Tiles cover 1.2 times the world size of the screen, so there are no gaps at the
                 // edges.

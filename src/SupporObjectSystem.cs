@@ -43,7 +43,7 @@ public class SupporObjectSystem : MonoBehaviour {
 	}
 
 	GameObject Create(GameObject obj, Vector3 pos, bool active){
-		GameObject clone = (GameObject)Instantiate(obj, pos, obj.transform.rotation);
+		GameObject clone = Instantiate(obj, pos, obj.transform.rotation);
 		clone.SetActive(active);
 		clone.transform.parent = transform;
 		return clone;

@@ -22,7 +22,7 @@ public class TrapStalactite : Trap {
     var InitPos = transform.position;
 
     Sound.Play ("Explosion02", transform.position);
-    GameObject parti = (GameObject)UnityEngine.Object.Instantiate (ParticleObj, ParticleObj.transform.position, ParticleObj.transform.rotation);
+    GameObject parti = UnityEngine.Object.Instantiate (ParticleObj, ParticleObj.transform.position, ParticleObj.transform.rotation);
     parti.SetActive (true);
 
     for (float i = 0; i < TipTime; i += Time.deltaTime) {

@@ -15,7 +15,7 @@ public class TrapSystem : MonoBehaviour {
 			// Random.Range with ints excludes CountMax, so the count runs CountMin..CountMax-1.
 			for(int f = Random.Range(i.CountMin,i.CountMax),c = 0;c<f;c++){
 				
-				GameObject trapClone = (GameObject)Instantiate(trap.gameObject);
+				GameObject trapClone = Instantiate(trap.gameObject);
 				Trap t = trapClone.GetComponent<Trap>();
 				Traps.Add(t);
 			}
