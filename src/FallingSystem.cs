@@ -480,7 +480,7 @@ public class FallingSystem : MonoBehaviour {
         symbol.queue = queueObject;
         // Long is the body length in TimeValue units, grading and removal compare TimeValue - Long
         // against the window and the 1.0 exit.
-        symbol.Long = (float)length / Speed * Tempo;
+        symbol.Long = length / Speed * Tempo;
         symbols.Add(symbol);
         symbol.LinkLine = link;
 

@@ -53,7 +53,7 @@ public class Game : MonoBehaviour
             if (count == 0)
                 return Vector3.zero;
             else
-                return foc / (float)count;
+                return foc / count;
         }
     }
 

@@ -59,7 +59,7 @@ public class StageScene : MonoBehaviour
             Transform layerTrans = layer.transform;
             // Layers smaller than the ground shift by the size difference times progress, so each
             // edge meets the ground edge at both ends.
-            Vector3 layerPos = (Vector3)(size - layer.size);
+            Vector3 layerPos = size - layer.size;
             layerPos.x = layerPos.x * port.x;
             layerPos.y = layerPos.y * port.y;
             // Depth grows away from zero by 10 plus the layer number, keeping positive layers
