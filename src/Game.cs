@@ -495,9 +495,9 @@ public class Game : MonoBehaviour
             if (!element.enabled)
                 continue;
 
-            float time2 = Random.Range(time * 0.2f, time * 0.8f);
+            float delay = Random.Range(time * 0.2f, time * 0.8f);
             Vector3 target = pos + offset;
-            forwardCmd.Add(new UnitForward(element, time2, target));
+            forwardCmd.Add(new UnitForward(element, delay, target));
 
             offset += xOffset + Vector3.forward * 0.3f;
         }
@@ -536,10 +536,10 @@ public class Game : MonoBehaviour
         List<Transform> all = new List<Transform>();
         for (int o = 0; o < FightTeams.Count; o++)
         {
-            var fterm = FightTeams[o];
-            for (int i = 0; i < fterm.Transfroms.Count; i++)
+            var team = FightTeams[o];
+            for (int i = 0; i < team.Transfroms.Count; i++)
             {
-                all.Add(fterm.Transfroms[i]);
+                all.Add(team.Transfroms[i]);
             }
         }
 
@@ -612,22 +612,22 @@ public class Game : MonoBehaviour
         float dmgScale = (1 + buffs["DmgF"]) * (1 + buffs["Dmg"]);
 
         //傷害減免值
-        float dDed = buffs["Def"];
+        float damageReduction = buffs["Def"];
 
         //傷害減免比例
         for (int i = 0; i < buffs["DefF"]; i++)
         {
             // Each DefF step takes away a tenth of the damage still let through. With Def 0.5 and
             // two steps: 0.5 → 0.55 → 0.595. The value gets closer to 1 but never reaches it.
-            float df = 1 - dDed;
-            dDed += df * 0.1f;
+            float letThrough = 1 - damageReduction;
+            damageReduction += letThrough * 0.1f;
         }
 
         //最大生命百分比回復
         float mhpP = buffs["Hpr"];
 
         allys.BuffHpRecovery = mhpP;
-        allys.BuffDamageReduction = dDed;
+        allys.BuffDamageReduction = damageReduction;
         allys.DamageScale = dmgScale;
     }
 
@@ -687,10 +687,10 @@ public class Game : MonoBehaviour
 
         for (int l = 0; l < FightTeams.Count; l++)
         {
-            var fterm = FightTeams[l];
-            for (int i = 0; i < fterm.EnemyUnits.Count; i++)
+            var team = FightTeams[l];
+            for (int i = 0; i < team.EnemyUnits.Count; i++)
             {
-                EnemyUnit enemy = fterm.EnemyUnits[i];
+                EnemyUnit enemy = team.EnemyUnits[i];
                 if (enemy.isDead)
                     continue;
 
