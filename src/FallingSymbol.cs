@@ -70,8 +70,8 @@ public class FallingSymbol {
 			return;
 		}
 		Vector2 s = ViewInfo.UiViewScale;
-		float tti = FallingTime * BulletTime.NormalTime;
-		TimeValue += tti;
+		float step = FallingTime * BulletTime.NormalTime;
+		TimeValue += step;
 		var pos = transform.anchoredPosition;
 		if (direction > 0) {
 			pos.x = (s.x) * TimeValue;

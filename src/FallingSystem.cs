@@ -63,7 +63,7 @@ public class FallingSystem : MonoBehaviour {
 
         // Each queued note is offset by one more beat; with Tempo 0.5 the third note starts 1.0
         // later than the first.
-        float d = 0;
+        float delay = 0;
         foreach (var q in queue)
         {
             switch (q.type)
@@ -71,13 +71,13 @@ public class FallingSystem : MonoBehaviour {
                 case FallingSymbolType.Long:
                     // Only Long and Single are built here; link entries in a group queue are
                     // skipped by this loop.
-                    CreateLong(q.symbol, q.length, q, d);
+                    CreateLong(q.symbol, q.length, q, delay);
                     break;
                 case FallingSymbolType.Single:
-                    CreateOne(q.symbol, q, d);
+                    CreateOne(q.symbol, q, delay);
                     break;
             }
-            d += Tempo;
+            delay += Tempo;
         }
 
         // Queue is emptied after building so TempoCreate, if running, finds nothing and calls
@@ -130,7 +130,7 @@ public class FallingSystem : MonoBehaviour {
         BulletTime.SetValue("Falling", SlowTimeScale);
         StageLighting.SetDark("Falling");
         // Default wait is one beat when the front entry creates nothing, as a stray LinkTail does.
-        float d = Tempo;
+        float delay = Tempo;
         if (queue.Count > 0)
         {
             //取得先導員
@@ -142,16 +142,16 @@ public class FallingSystem : MonoBehaviour {
                 case FallingSymbolType.LinkHead:
                     // A LinkHead always consumes the next entry as its tail, so the queue must
                     // hold the tail right behind it or queue[0] throws.
-                    d = CreateLink(q.symbol, queue[0].symbol, q.length, q, 0);
+                    delay = CreateLink(q.symbol, queue[0].symbol, q.length, q, 0);
                     queue.RemoveAt(0);
                     break;
                 case FallingSymbolType.Long:
-                    d = CreateLong(q.symbol, q.length, q, 0);
+                    delay = CreateLong(q.symbol, q.length, q, 0);
                     break;
                 case FallingSymbolType.LinkTail:
                     break;
                 case FallingSymbolType.Single:
-                    d = CreateOne(q.symbol, q, 0);
+                    delay = CreateOne(q.symbol, q, 0);
                     break;
             }
 
@@ -159,11 +159,11 @@ public class FallingSystem : MonoBehaviour {
             {
                 // After the last note, waits extra time scaled by Speed so it can pass the hit
                 // zone before Stop runs.
-                d += Speed * 1.2f;
+                delay += Speed * 1.2f;
             }
 
-            // Multiplies by timeScale, as Play does, so the delay is d in real time.
-            Invoke("TempoCreate", d * Time.timeScale);
+            // Multiplies by timeScale, as Play does, so delay is the wait in real time.
+            Invoke("TempoCreate", delay * Time.timeScale);
         }
         else
         {
@@ -284,7 +284,7 @@ public class FallingSystem : MonoBehaviour {
     void DoSymbolEvent(FallingSymbol symbol) {
         // Window centre is TimeValue 0.825: Perfect ±0.025, Great ±0.075, Good ±0.125; anything
         // else is Bad.
-        string std = "Bad";
+        string grade = "Bad";
         // Cleared on every grade, so any press between head and tail cancels the pending hold.
         HitSymbol = null;
         if (symbol.Type == FallingSymbolType.Long)
@@ -293,31 +293,31 @@ public class FallingSystem : MonoBehaviour {
             // with Long 0.5 that is TimeValue 0.7 to 1.45.
             if (symbol.TimeValue >= 0.7f && (symbol.TimeValue - symbol.Long) <= 0.95f)
             {
-                std = "LongHit";
+                grade = "LongHit";
             }
         }
         else
         {
             if (symbol.TimeValue >= 0.8f && symbol.TimeValue <= 0.85f)
             {
-                std = "Perfect";
+                grade = "Perfect";
             }
             else if (symbol.TimeValue >= 0.75f && symbol.TimeValue <= 0.9f)
             {
-                std = "Great";
+                grade = "Great";
             }
             else if (symbol.TimeValue >= 0.7f && symbol.TimeValue <= 0.95f)
             {
-                std = "Good";
+                grade = "Good";
             }
         }
 
-        if (std == "LongHit")
+        if (grade == "LongHit")
         {
             // Long notes stay alive after a hit so they can be hit again while they pass.
             symbol.OnLongHit();
         }
-        else if (std != "Bad")
+        else if (grade != "Bad")
         {
             if (symbol.Type == FallingSymbolType.LinkHead)
                 HitSymbol = symbol;
@@ -330,11 +330,11 @@ public class FallingSystem : MonoBehaviour {
                 symbol.LinkSymbol.EndSymbol(false);
         }
 
-        Hit(symbol, std);
+        Hit(symbol, grade);
     }
 
-    void Hit(FallingSymbol symbol, string HitInfo) {
-        symbol.SymbolEvent.PlayHitMsg(HitInfo);
+    void Hit(FallingSymbol symbol, string grade) {
+        symbol.SymbolEvent.PlayHitMsg(grade);
         if (symbol.Type == FallingSymbolType.Long)
         {
             RectTransform HitRect = HitEffect.GetComponent<RectTransform>();
@@ -349,14 +349,14 @@ public class FallingSystem : MonoBehaviour {
                 HitEffect.Create(HitRect.anchoredPosition + Vector2.right * 0.825f * ViewInfo.UiViewScale.x);
             }
         }
-        else if (HitInfo != "Miss")
+        else if (grade != "Miss")
         {
             HitEffect.Create(symbol.transform.anchoredPosition);
         }
 
         // Miss leaves score at 0, as does Bad with the default Bad weight.
         float score = 0;
-        switch (HitInfo) {
+        switch (grade) {
             case "Perfect":
                 symbol.SymbolEvent.OnPerfect();
                 score = ScoreInfo.Perfect;
@@ -387,7 +387,7 @@ public class FallingSystem : MonoBehaviour {
                 Sound.Play(symbol.SymbolEvent.Sound_LongHit);
                 break;
         }
-        if(HitInfo == "Perfect")
+        if(grade == "Perfect")
         {
             OnSymbolPerfect.Main(true);
         }
@@ -402,7 +402,7 @@ public class FallingSystem : MonoBehaviour {
             symbol.queue.respond.Score += score;
         }
 
-        if(HitInfo == "Miss" || HitInfo == "Bad")
+        if(grade == "Miss" || grade == "Bad")
         {
             OnSymbolHit.Main(false);
         }
@@ -668,21 +668,20 @@ public class FallingSystem : MonoBehaviour {
         get {
             // Picks the unended note closest to 0.825; for long notes either end counts, so a
             // passing body can still be chosen.
-            float len = float.MaxValue;
+            float bestDistance = float.MaxValue;
             FallingSymbol best = null;
             for (int i = 0; i < symbols.Count; i++)
             {
                 FallingSymbol symbol = symbols[i];
-                float v = symbol.TimeValue;
-                float v2 = Mathf.Abs(v - 0.825f);
+                float distance = Mathf.Abs(symbol.TimeValue - 0.825f);
                 if (symbol.Type == FallingSymbolType.Long)
                 {
-                    v2 = Mathf.Min(v2
+                    distance = Mathf.Min(distance
                         , Mathf.Abs(symbol.TimeValue - symbol.Long - 0.825f));
                 }
-                if (!symbol.isEndSymbol && v2 < len)
+                if (!symbol.isEndSymbol && distance < bestDistance)
                 {
-                    len = v2;
+                    bestDistance = distance;
                     best = symbol;
                 }
             }
