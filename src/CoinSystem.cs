@@ -22,22 +22,22 @@ public class CoinSystem : MonoBehaviour
     {
         val = Mathf.RoundToInt(val * PlayerValue.GoldFind);
 
-        int AB, CD;
+        int goldCount, silverCount;
 
         // For example 27 gives 2 gold, 1 silver and 2 copper; zero or negative values spawn
         // nothing.
-        AB = (val - (val % 10)) / 10;
+        goldCount = (val - (val % 10)) / 10;
         val = val % 10;
 
-        CD = (val - (val % 5)) / 5;
+        silverCount = (val - (val % 5)) / 5;
         val = val % 5;
 
-        int C;
-        C = val;
+        int copperCount;
+        copperCount = val;
 
-        for (int i = 0; i < AB; i++) Main.CreateCoin(Main.Gold, pos);
-        for (int i = 0; i < CD; i++) Main.CreateCoin(Main.Silver, pos);
-        for (int i = 0; i < C; i++) Main.CreateCoin(Main.Copper, pos);
+        for (int i = 0; i < goldCount; i++) Main.CreateCoin(Main.Gold, pos);
+        for (int i = 0; i < silverCount; i++) Main.CreateCoin(Main.Silver, pos);
+        for (int i = 0; i < copperCount; i++) Main.CreateCoin(Main.Copper, pos);
     }
 
     public static void Clear()

@@ -25,9 +25,9 @@ public class Crystal : TouchableObject {
 	void Update () {
 
 		// Time.time*36 degrees per second, so the orbit completes one turn every 10 seconds.
-		float degrees = toRadian(Time.time*360*0.1F);
+		float radians = toRadian(Time.time*360*0.1F);
 		// Offset radius is r*4 = 0.4 world units around StartPos.
-		Vector3 d = new Vector3(r*Mathf.Cos(degrees),r*Mathf.Sin(degrees), 0) * 4;
+		Vector3 d = new Vector3(r*Mathf.Cos(radians),r*Mathf.Sin(radians), 0) * 4;
 		// Lerping by deltaTime trails the orbit point instead of snapping to it, giving a lagging
 		// drift.
 		transform.position = Vector3.Lerp(transform.position,StartPos + d,Time.deltaTime);

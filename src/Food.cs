@@ -11,9 +11,9 @@ public class Food : TouchableObject {
 	// Use this for initialization
 	void Start () {
 		// The same random 4–6 value is passed twice to AddForce.
-		float Time = Random.Range (4f, 6F);
+		float force = Random.Range (4f, 6F);
 		Projection p = GetComponent<Projection>();
-		p.AddForce(new Vector3(Random.Range(-2f,2f),1,0) , Time , Time ,1);
+		p.AddForce(new Vector3(Random.Range(-2f,2f),1,0) , force , force ,1);
 		// It cannot be picked up during the first 0.75 s after it drops.
 		Invoke ("OpenGetable", 0.75f);
 	}

@@ -126,10 +126,10 @@ public class ManaSystem : MonoBehaviour
     {
         if (!isEmptyHidden)
             return;
-        bool flag = !(Mana == 0);
+        bool isShow = !(Mana == 0);
         foreach (Transform t in transform)
         {
-            t.gameObject.SetActive(flag);
+            t.gameObject.SetActive(isShow);
         }
     }
 }

@@ -83,8 +83,8 @@ public class Rune : TouchableObject
         // rune stays.
         if (ManaSystem.Cost(Cost))
         {
-            GameObject calc = GameObject.Instantiate(ClickEffect, transform.position, transform.rotation);
-            calc.SetActive(true);
+            GameObject effect = GameObject.Instantiate(ClickEffect, transform.position, transform.rotation);
+            effect.SetActive(true);
             foreach (Data_Buff buf in AddBuffs)
             {
                 BuffSystem.Add(buf);

@@ -18,17 +18,17 @@ public class RuneSystem : MonoBehaviour
     {
         // Picks uniformly from the prefab list; an empty list throws.
         Rune prefap = Main.Runes[UnityEngine.Random.Range(0, Main.Runes.Count)];
-        GameObject calc = GameObject.Instantiate(prefap.gameObject, pos, prefap.transform.rotation);
-        calc.SetActive(true);
-        prefap = calc.GetComponent<Rune>();
+        GameObject clone = GameObject.Instantiate(prefap.gameObject, pos, prefap.transform.rotation);
+        clone.SetActive(true);
+        prefap = clone.GetComponent<Rune>();
         InScene.Add(prefap);
     }
     public static void CreateRareRune(Vector3 pos)
     {
         Rune prefap = Main.RareRunes[UnityEngine.Random.Range(0, Main.RareRunes.Count)];
-        GameObject calc = GameObject.Instantiate(prefap.gameObject, pos, prefap.transform.rotation);
-        calc.SetActive(true);
-        prefap = calc.GetComponent<Rune>();
+        GameObject clone = GameObject.Instantiate(prefap.gameObject, pos, prefap.transform.rotation);
+        clone.SetActive(true);
+        prefap = clone.GetComponent<Rune>();
         InScene.Add(prefap);
     }
     /// <summary>

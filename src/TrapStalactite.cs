@@ -22,8 +22,8 @@ public class TrapStalactite : Trap {
     var InitPos = transform.position;
 
     Sound.Play ("Explosion02", transform.position);
-    GameObject parti = UnityEngine.Object.Instantiate (ParticleObj, ParticleObj.transform.position, ParticleObj.transform.rotation);
-    parti.SetActive (true);
+    GameObject particle = UnityEngine.Object.Instantiate (ParticleObj, ParticleObj.transform.position, ParticleObj.transform.rotation);
+    particle.SetActive (true);
 
     for (float i = 0; i < TipTime; i += Time.deltaTime) {
       // Each shake offset is at most 0.05 units per axis.
