@@ -23,14 +23,14 @@ public class SupporObjectSystem : MonoBehaviour {
 		if(length <= 0){
 			length = stage.Length;
 		}
-		float sp = length / (stage.SupporObjects.Count + 1);
-		int si = 1;
-		foreach(GameObject i in stage.SupporObjects){
-			Vector3 pos = i.transform.position;
-			pos.x = 16f + sp * si;
-			pos.x += sp * Random.Range(-1f,1f) * 0.2f;
-			Create(i, pos, true);
-			si++;
+		float gap = length / (stage.SupporObjects.Count + 1);
+		int slot = 1;
+		foreach(GameObject prefab in stage.SupporObjects){
+			Vector3 pos = prefab.transform.position;
+			pos.x = 16f + gap * slot;
+			pos.x += gap * Random.Range(-1f,1f) * 0.2f;
+			Create(prefab, pos, true);
+			slot++;
 		}
 	}
 
@@ -50,8 +50,8 @@ public class SupporObjectSystem : MonoBehaviour {
 	}
 
 	public void Clear(){
-		foreach(Transform i in transform){
-			Destroy(i.gameObject);
+		foreach(Transform child in transform){
+			Destroy(child.gameObject);
 		}
 	}
 }

@@ -10,10 +10,10 @@ public class TrapSystem : MonoBehaviour {
 	static float TrapLayer = -0.9f;
 	public void LoadTrap(Data_Stage stage){
 		int level = Game.StageLevel - 1;
-		foreach(Data_Stage.TrapObj i in stage.TrapObjects){
-			Trap trap = i.CreateObject;
+		foreach(Data_Stage.TrapObj trapObj in stage.TrapObjects){
+			Trap trap = trapObj.CreateObject;
 			// Random.Range with ints excludes CountMax, so the count runs CountMin..CountMax-1.
-			for(int f = Random.Range(i.CountMin,i.CountMax),c = 0;c<f;c++){
+			for(int count = Random.Range(trapObj.CountMin,trapObj.CountMax),c = 0;c<count;c++){
 				
 				GameObject trapClone = Instantiate(trap.gameObject);
 				Trap t = trapClone.GetComponent<Trap>();
@@ -29,25 +29,25 @@ public class TrapSystem : MonoBehaviour {
 			length = stage.Length;
 		}
 		// Even spacing with Traps.Count+1 gaps, offset by 16 and jittered by up to ±20% of a gap.
-		float sp = length / (Traps.Count + 1);
-		int si = 1;
-		foreach(Trap i in Traps){
-			float x = 16f + sp * si;
-			x += sp * Random.Range(-1f,1f) * 0.2f;
+		float gap = length / (Traps.Count + 1);
+		int slot = 1;
+		foreach(Trap trap in Traps){
+			float x = 16f + gap * slot;
+			x += gap * Random.Range(-1f,1f) * 0.2f;
 			Vector3 pos = new Vector3(x,2,TrapLayer);
-			i.transform.position = pos;
-			i.transform.transform.parent = transform;
+			trap.transform.position = pos;
+			trap.transform.transform.parent = transform;
 
 			// Example: AtkScale 1, UnlimitedGrowAtk 0.1, StageLevel 3 multiplies damage by 1.2.
-			i.Dmg = i.Dmg * (stage.AtkScale + Data_Stage.UnlimitedGrowAtk * level);
+			trap.Dmg = trap.Dmg * (stage.AtkScale + Data_Stage.UnlimitedGrowAtk * level);
 
-			si++;
+			slot++;
 		}
 	}
 	public void Clear(){
 		Traps.Clear();
-		foreach(Transform i in transform){
-			Destroy(i.gameObject);
+		foreach(Transform child in transform){
+			Destroy(child.gameObject);
 		}
 	}
 }
