@@ -54,7 +54,7 @@ public class StageScene : MonoBehaviour
         Vector2 port = CamPort();
         for (int i = 0; i < LayerLs.Count; i++)
         {
-            int layerName = LayerLs[i].Layer;
+            int layerNumber = LayerLs[i].Layer;
             SceneLayer layer = LayerLs[i];
             Transform layerTrans = layer.transform;
             // Layers smaller than the ground shift by the size difference times progress, so each
@@ -64,10 +64,10 @@ public class StageScene : MonoBehaviour
             layerPos.y = layerPos.y * port.y;
             // Depth grows away from zero by 10 plus the layer number, keeping positive layers
             // behind and negative ones in front.
-            if (layerName >= 0)
-                layerPos.z = (layerName + 10f);
+            if (layerNumber >= 0)
+                layerPos.z = (layerNumber + 10f);
             else
-                layerPos.z = (layerName - 10f);
+                layerPos.z = (layerNumber - 10f);
             layerTrans.position = layerPos;
 
         }

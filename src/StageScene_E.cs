@@ -10,7 +10,7 @@ public class StageScene_E : MonoBehaviour
 
     private SceneLayer groundLayer = null;
     private List<SceneLayer> LayerLs = new List<SceneLayer>();
-    private bool SW = false;
+    private bool isInitialized = false;
 
     /// <summary>
     /// Layer 0 is the ground layer; if several children use 0, the last one found wins. Locate
@@ -28,7 +28,7 @@ public class StageScene_E : MonoBehaviour
             LayerLs.Add(layer);
             layer.UpdateLayerObjectZ();
         }
-        SW = true;
+        isInitialized = true;
     }
 
     // Camera Portion.
@@ -36,22 +36,22 @@ public class StageScene_E : MonoBehaviour
     {
         Vector2 campos = Camera.main.transform.position;
         var ViewSize = ViewInfo.ScreenWorldSize;
-        float xx = size.x - ViewSize.x;
-        float yy = size.y - ViewSize.y;
+        float scrollWidth = size.x - ViewSize.x;
+        float scrollHeight = size.y - ViewSize.y;
         
         float xp = 0;
         float yp = 0;
         // When the view is as wide as the scene or wider there is no room to scroll, so that axis
         // stays at 0 and no division by zero happens.
-        if (xx > 0)
+        if (scrollWidth > 0)
         {
             // Measures from the view's left edge, e.g. scene 40, view 10, camera at 20 gives
             // (20-5)/30 = 0.5.
-            xp = (campos.x - ViewSize.x/2f)/xx;
+            xp = (campos.x - ViewSize.x/2f)/scrollWidth;
         }
-        if (yy > 0)
+        if (scrollHeight > 0)
         {
-            yp = (campos.y - ViewSize.y/2f)/yy;
+            yp = (campos.y - ViewSize.y/2f)/scrollHeight;
         }
 		
         return new Vector2(Mathf.Clamp(xp,0,1),Mathf.Clamp(yp,0,1));
@@ -59,7 +59,7 @@ public class StageScene_E : MonoBehaviour
 
     private void LateUpdate()
     {
-        if (SW)
+        if (isInitialized)
         {
             Locate();
         }
@@ -70,7 +70,7 @@ public class StageScene_E : MonoBehaviour
         Vector2 port = CamPort();
         for (int i = 0; i < LayerLs.Count; i++)
         {
-            int lay = LayerLs[i].Layer;
+            int layerNumber = LayerLs[i].Layer;
             SceneLayer sLayer = LayerLs[i];
             Transform Tlayer = sLayer.transform;
             // A layer smaller than the ground is shifted by part of the size difference, which
@@ -80,13 +80,13 @@ public class StageScene_E : MonoBehaviour
             pos.y = pos.y*port.y;
             // Non-negative layers sit at z = layer+10 and negative layers at z = layer-10, so the
             // two groups never share depth.
-            if (lay >= 0)
+            if (layerNumber >= 0)
             {
-                pos.z = lay + 10;
+                pos.z = layerNumber + 10;
             }
             else
             {
-                pos.z = lay - 10;
+                pos.z = layerNumber - 10;
             }
             Tlayer.position = pos;
         }
