@@ -47,21 +47,21 @@ public class DragUnit : TouchableObject {
 		DashEvent();
 
 		foreach(AllyTeam t in Allys.Teams){
-			foreach(AllyUnit i in t.Units){
-				if(i.isDead){
+			foreach(AllyUnit unit in t.Units){
+				if(unit.isDead){
 					continue;
 				}
 				if(Game.isFighting){
 					// AI and unit are disabled so they do not fight the launch until JumpEnd
 					// re-enables them.
-					i.GetComponent<AIFight>().enabled = false;
+					unit.GetComponent<AIFight>().enabled = false;
 				}
 
-				i.enabled = false;
+				unit.enabled = false;
                 // Force magnitude is 0..1, so moveScale is 0..30; divided by jumpTime for speed
                 // and jumpTime squared for the arc.
                 float moveScale = force.magnitude * 30f;
-				i.GetComponent<Projection>().AddForce(force,moveScale / jumpTime,
+				unit.GetComponent<Projection>().AddForce(force,moveScale / jumpTime,
 					moveScale/jumpTime/jumpTime,
 					jumpTime);
 			}
@@ -78,28 +78,28 @@ public class DragUnit : TouchableObject {
 		}
 		List<Transform> target = new List<Transform>();
 		// Targets are gathered once and shared by every ally's dash copy.
-		foreach(TargetableObject i in Game.GetNearEnemys(16)){
-			target.Add(i.transform);
+		foreach(TargetableObject enemy in Game.GetNearEnemys(16)){
+			target.Add(enemy.transform);
 		}
-		foreach(AllyUnit i in Allys.Units){
+		foreach(AllyUnit unit in Allys.Units){
 			// Each ally gets its own copy of the DashDamage projection, scaled by its own damage.
-			Projection p = ComponentUtility.CopyComponent(DashDamage,i.gameObject);
+			Projection p = ComponentUtility.CopyComponent(DashDamage,unit.gameObject);
 			p.SetTargets(target);
-			p.SetDamage(i.DamegeXDamageScale * dash);
+			p.SetDamage(unit.DamegeXDamageScale * dash);
 		}
 	}
 	public void JumpEnd(){
 
 		foreach(AllyTeam t in Allys.Teams){
-			foreach(AllyUnit i in t.Units){
-				if(i.isDead){
+			foreach(AllyUnit unit in t.Units){
+				if(unit.isDead){
 					continue;
 				}
 				if(Game.isFighting){
-					i.GetComponent<AIFight>().enabled = true;
+					unit.GetComponent<AIFight>().enabled = true;
 				}
 				
-				i.enabled = true;
+				unit.enabled = true;
 			}
 		}
 	}

@@ -44,16 +44,16 @@ public class TrapStalactite : Trap {
       if (area == null)
         break;
 
-      foreach (var i in Allys.Units) {
+      foreach (var unit in Allys.Units) {
         // hitLs keeps each unit to one hit for the whole fall.
-        if (hitLs.Contains (i))
+        if (hitLs.Contains (unit))
           continue;
         
-        if (area.OverlapPoint (i.transform.position) == false)
+        if (area.OverlapPoint (unit.transform.position) == false)
           continue;
 
-        OnUnitGetHit.Main (new HitInfo (this, i) { damage = Dmg.Clone () });
-        hitLs.Add (i);
+        OnUnitGetHit.Main (new HitInfo (this, unit) { damage = Dmg.Clone () });
+        hitLs.Add (unit);
       }
 
       yield return 0;
