@@ -66,7 +66,7 @@ public class DragUnit : TouchableObject {
 					jumpTime);
 			}
 		}
-		Invoke("JumpEnd",jumpTime * 1f);
+		Invoke("JumpEnd",jumpTime);
 
 		OnJumpEnd.Main();	
 	}

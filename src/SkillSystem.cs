@@ -19,7 +19,7 @@ public class SkillSystem : MonoBehaviour
 
     public void Add(Data_Skill skill, AllyTeam team)
     {
-        UI_Skill newSkill = CreateNewSkill(skill, team);
+        CreateNewSkill(skill, team);
         Locate();
 
     }
